@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayAnim : MonoBehaviour
+{
+    private void Start()
+    {
+        gameObject.animation.Play();
+    }
+}

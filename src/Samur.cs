@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Stats are taken from shared data when the creep wakes.
+/// </summary>
+public class Samur : TDCreep {
+    void Awake()
+    {
+        creep = DataStorage.Instance.CreepSamur;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour with no behaviour of its own.
+/// </summary>
+public class TDCave : MonoBehaviour {
+	
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class Util
+{	
+	//Functions
+	public static Resolution ConvertStringToResolution(string _resolution)
+	{
+		string[] formatResolution = _resolution.Split('x');
+		Resolution resoulution = new Resolution()
+		{
+			width = System.Convert.ToInt32(formatResolution[0]),
+			height = System.Convert.ToInt32(formatResolution[1])
+		};
+		
+		return resoulution;
+	}	
+	
+	public static string ConvertResolutionToString(Resolution _resolution)
+	{
+		return _resolution.width + "x" + _resolution.height;
+	}
+}
