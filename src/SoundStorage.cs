@@ -19,7 +19,7 @@ public class SoundStorage : MonoBehaviour {
 	};
 	
 
-	public void PlayMobile(string soundName, GameObject target, SoundType type, bool loop)
+	public void PlayMobile(string soundName, GameObject target, SoundType type = SoundType.Effect, bool loop = false)
 	{
 
 		//Find the clip in vector from name

@@ -14,7 +14,7 @@ public class TDCreep : MonoBehaviour {
     public int ID;
     public Type type;
     public DataStorage.MobCreep creep;
-    public DataStorage.MobType mobType = DataStorage.MobType.Normal;
+    public DataStorage.MobType mobType = DataStorage.MobType.Mob;
 
     public TDBuildBarTime timeBar;
     public Transform origin;

@@ -30,7 +30,7 @@ public class TDTownDoor : MonoBehaviour {
 	void DamageBase(TDCreep creep) {
 		if(!creep.isAlive) return;
 		// Non-normal creeps shake the gate twice as hard.
-		if(creep.mobType == TDCreep.Type.Normal) iTween.ShakeRotation (door.gameObject, iTween.Hash ("amount", new Vector3(10f, 3f, 3f), "time", .5f,"easetype",iTween.EaseType.easeInBounce));
+		if(creep.mobType == DataStorage.MobType.Mob) iTween.ShakeRotation (door.gameObject, iTween.Hash ("amount", new Vector3(10f, 3f, 3f), "time", .5f,"easetype",iTween.EaseType.easeInBounce));
 		else iTween.ShakeRotation (door.gameObject, iTween.Hash ("amount", new Vector3(20f, 6f, 6f), "time", .5f,"easetype",iTween.EaseType.easeInBounce));
 		creep.MakeDamage();
 		

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// A whole-number range, both ends included, for a Randomizer.
+/// </summary>
+[Serializable]
+public struct NumberRange
+{
+	public int min;
+	public int max;
+}
