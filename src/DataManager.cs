@@ -60,7 +60,7 @@ public class DataManager{
 
     public bool IsPurchase {
         get {
-            return true;
+            return _isPurchase;
         }
 
         set {
@@ -207,8 +207,9 @@ public class DataManager{
 
         TopBastion = fileSettingsSave.getValueAsInt("topBastion");
 
-        SelectedLanguage = GetLanguageByTxt(fileSettingsSave.getValueAsText("language"));
+        // Read before the language, whose setter writes every value back to the file.
         IsPurchase = fileSettingsSave.getValueAsBoolean("purchase");
+        SelectedLanguage = GetLanguageByTxt(fileSettingsSave.getValueAsText("language"));
 
     }
 
