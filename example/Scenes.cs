@@ -10,10 +10,24 @@ public static partial class Scenes
 	/// <summary>Builds the scene of this name; Application.LoadLevel calls it through Host.SceneBuilder.</summary>
 	public static void Build(string scene)
 	{
-		if (scene.StartsWith("3_story_season_")) Level(LevelManager.GameMode.Story);
+		if (scene == "0_language") Language();
+		else if (scene == "1_intro") Intro();
+		else if (scene == "2_main_menu") MainMenu();
+		else if (scene.StartsWith("3_story_season_")) Level(LevelManager.GameMode.Story);
 		else if (scene.StartsWith("4_survival_season_")) Level(LevelManager.GameMode.Survival);
+		else if (scene == "5_map") Map();
+		else if (scene == "6_outro") Outro();
+		else if (scene == "FBScene") Share();
 		else Debug.LogWarning("The start builds no scene named " + scene);
 	}
+
+	// Each scene is built in a file of its own.
+	static partial void Language();
+	static partial void Intro();
+	static partial void MainMenu();
+	static partial void Map();
+	static partial void Outro();
+	static partial void Share();
 
 	static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged", int layer = 0)
 	{
