@@ -24,6 +24,8 @@ public static partial class Scenes
 	{
 		if (Resources.Load("platform_00") == null) LevelPrefabs();
 		Common();
+		// The level's camera control: the manager adds the script for the platform's camera type.
+		Add<TDCameraManager>(GameObject.Find("Main Camera")).type = TDCameraManager.CameraType.Mobile;
 		GameObject tdLevel = Obj("TD_Level");
 
 		GameObject managerGo = Obj("LevelManager", null, "LevelManager");
