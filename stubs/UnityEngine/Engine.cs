@@ -44,7 +44,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<Object> destroyQueue = new List<Object>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
 		internal static bool loading;
 		internal static bool inFrame;
 		internal static int frameCount;
@@ -84,7 +84,7 @@ namespace UnityEngine
 		/// </summary>
 		internal static MethodInfo FindMethod(Type type, string name, object value)
 		{
-			string key = type.FullName + ":" + name + ":" + (value == null ? "" : value.GetType().FullName);
+			(Type, string, Type) key = (type, name, value == null ? null : value.GetType());
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && found == null; t = t.BaseType)
