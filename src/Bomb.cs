@@ -20,7 +20,7 @@ public class Bomb : TDAmmo
 	 *  Create an explode effect and stop it,
 	 *  and drop ammo from visible objects
 	 */
-	private void HitTarget(){	
+	protected override void HitTarget(){	
 		poolAmmo.Add (transform);
 		poolEff.Add((Instantiate(explodeEff, target.triggerPoint, transform.rotation) as Transform), true);
 		
