@@ -240,10 +240,10 @@ public class TDTower : MonoBehaviour {
 	
 	TDCreep GetCreep (Collider[] colliderCreeps) {
 		// wybiera jesk bierzemy pod uwage atak naziemny, powietrzny lub oba
-		TDCreep creep = colliderCreeps[0].GetComponent<TDCreep>();
-		// Starts from the first collider and keeps the lowest ID among creeps whose attack type
-		// matches the tower's, or any creep if the tower attacks Both.
-		int maxID = (int) creep.ID;
+		TDCreep creep = null;
+		// Keeps the lowest ID among creeps whose attack type matches the tower's, or any creep if
+		// the tower attacks Both; with none matching it stays null.
+		int maxID = int.MaxValue;
 		allCreeps = colliderCreeps;
 		foreach (Collider col in colliderCreeps) {
 			TDCreep tempCreep = col.GetComponent<TDCreep>();
