@@ -1,0 +1,159 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Towers built, fighting, upgraded and destroyed, as the player does it on story bastion 5.</summary>
+public class TowerTests : GameTest
+{
+	static SUIRoot Root { get { return LevelManager.Instance.suiRootRef; } }
+
+	/// <summary>A click on the cell, then the tower button pressed twice (the second press builds).</summary>
+	static TDTower Build(string cell, DataStorage.TowerType type)
+	{
+		Host.Click(GameObject.Find(cell));
+		Host.RunFrames(15);
+		GameObject button = GameObject.Find("tower_" + type);
+		Host.Click(button);
+		Host.Frame();
+		Host.Click(button);
+		Host.Frame();
+		return DataStorage.Instance.SelectedTower;
+	}
+
+	static int[] Stock()
+	{
+		return new[] { DataStorage.Instance.Gold, DataStorage.Instance.Rock, DataStorage.Instance.Wood };
+	}
+
+	[Fact]
+	public void ChosenTowerIsPaidAndBuiltOnTheClickedCellShortStockOrCancelBuildsNothing()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		TDCell cell = GameObject.Find("cell_91").GetComponent<TDCell>();
+		Host.Click(cell.gameObject);
+		Host.RunFrames(15);
+		Assert.Same(cell, DataStorage.Instance.SelectedCell);
+		Assert.Equal(LevelManager.Instance.towers.OrderBy(t => t), Root.towersRef.towers.Where(t => t.Active).Select(t => t.towerType).OrderBy(t => t));
+
+		// The first press shows the costs, the second builds and pays them.
+		SUITowerNeedsInfo needs = Root.needsInfoRef;
+		GameObject arrow = GameObject.Find("tower_Arrow");
+		Host.Click(arrow);
+		Host.RunFrames(10);
+		Assert.True(needs.Active);
+		Assert.Equal(new[] { "80", "200", "400" }, new[] { needs.gold.Text, needs.rock.Text, needs.wood.Text });
+		Assert.Equal(new[] { 225, 525, 1050 }, Stock());
+		Host.Click(arrow);
+		Host.Frame();
+		Assert.Equal(new[] { 145, 325, 650 }, Stock());
+		TDTower tower = DataStorage.Instance.SelectedTower;
+		Assert.Equal(cell.transform.position, tower.transform.position);
+		Assert.False(cell.IsEmpty);
+		Host.RunSeconds(3.5f);
+		Assert.True(tower.buildTimeBar.ShowBar);
+		Assert.InRange(tower.buildTimeBar.ScaleBar, 0.4f, 0.6f);
+		Assert.False(tower.Enable);
+		Host.RunSeconds(3.7f);
+		Assert.True(tower.Enable);
+		Assert.False(tower.buildTimeBar.ShowBar);
+
+		// A siege tower costs more than is left: the costs flash red and the warning sound plays.
+		Host.Click(GameObject.Find("cell_81"));
+		Host.RunFrames(15);
+		GameObject sige = GameObject.Find("tower_Sige");
+		Host.Click(sige);
+		Host.Frame();
+		Host.Click(sige);
+		Assert.Equal(new[] { Color.red, Color.red, Color.red }, new[] { needs.gold.TextColor, needs.rock.TextColor, needs.wood.TextColor });
+		Assert.Equal("no_enoght_resources", sige.GetComponent<AudioSource>().clip.name);
+		Assert.Equal(new[] { 145, 325, 650 }, Stock());
+
+		// Cancel: a tower chosen, then a click on the terrain clears the cell and closes the bar.
+		Host.Click(GameObject.Find("tower_Air"));
+		Host.Frame();
+		Host.Click(GameObject.Find("terrain"));
+		Host.RunFrames(15);
+		Assert.Null(DataStorage.Instance.SelectedCell);
+		Assert.False(Root.towersRef.Active);
+		Assert.False(needs.Active);
+		Assert.True(GameObject.Find("cell_81").GetComponent<TDCell>().IsEmpty);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Tower"));
+		Assert.Equal(new[] { 145, 325, 650 }, Stock());
+		AssertNoErrors();
+	}
+
+	[Theory]
+	[InlineData(DataStorage.TowerType.Air, "Rocket", "Air")]
+	[InlineData(DataStorage.TowerType.Arrow, "Arrow", "Air,Ground")]
+	[InlineData(DataStorage.TowerType.Fire, "FireBall", "Air,Ground")]
+	[InlineData(DataStorage.TowerType.Water, "Splash", "Ground")]
+	[InlineData(DataStorage.TowerType.Sige, "Bomb", "Ground")]
+	[InlineData(DataStorage.TowerType.Ice, null, "")]
+	public void TowerFiresItsPooledAmmoOnlyAtCreepsOfItsAttackTypeInRange(DataStorage.TowerType type, string ammo, string attacked)
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		Build("cell_91", type);
+		Dictionary<TDCreep, int> ids = new Dictionary<TDCreep, int>();
+		Dictionary<TDCreep, float> lives = new Dictionary<TDCreep, float>();
+		HashSet<string> hit = new HashSet<string>();
+		int kills = 0;
+		bool slowed = false;
+		// Wave 1 brings flying dragoons, wave 2 walking enigmas (Random seeded by GameTest).
+		for (float t = 0; t < 60; t += 0.1f)
+		{
+			foreach (GameObject go in GameObject.FindGameObjectsWithTag("Creep"))
+			{
+				TDCreep c = go.GetComponent<TDCreep>();
+				if (!ids.ContainsKey(c) || ids[c] != c.ID) { ids[c] = c.ID; lives[c] = c.life; }
+			}
+			int dead = TDCreep.deadCreepCount;
+			int wood = DataStorage.Instance.Wood;
+			Host.Frame(0.1f);
+			foreach (TDCreep c in ids.Keys.ToList())
+			{
+				if (ids[c] != c.ID) continue;
+				if (c.life < lives[c]) hit.Add(c.creep.attack.ToString());
+				if (c.life == 0 && lives[c] > 0)
+				{
+					kills++;
+					Assert.True(TDCreep.deadCreepCount > dead && DataStorage.Instance.Wood > wood);
+				}
+				lives[c] = c.life;
+				slowed |= c.isAlive && c.creep.speed < 1;
+			}
+		}
+		Assert.Equal(attacked, string.Join(",", hit.OrderBy(a => a)));
+		Assert.Equal(type == DataStorage.TowerType.Ice, slowed);
+		Assert.Equal(ammo != null, kills > 0);
+		Transform pool = LevelManager.Instance.poolAmmoRef.transform.FindChild(type.ToString());
+		if (ammo != null) Assert.NotNull(pool.GetChild(0).GetComponent(ammo));
+		AssertNoErrors();
+	}
+	[Fact]
+	public void BombDamagesEveryCreepInItsRange()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		Build("cell_91", DataStorage.TowerType.Sige);
+		Transform pool = LevelManager.Instance.poolAmmoRef.transform.FindChild("Sige");
+		int most = 0;
+		for (float t = 0; t < 60; t += 0.05f)
+		{
+			TDCreep[] creeps = GameObject.FindGameObjectsWithTag("Creep").Select(go => go.GetComponent<TDCreep>()).ToArray();
+			float[] lives = creeps.Select(c => c.life).ToArray();
+			int bombs = pool.childCount;
+			Host.Frame(0.05f);
+			if (pool.childCount <= bombs) continue;
+			// A bomb went off this frame: every creep around it has lost life.
+			Bomb bomb = pool.GetChild(pool.childCount - 1).GetComponent<Bomb>();
+			Collider[] near = Physics.OverlapSphere(bomb.transform.position + new Vector3(0.5f, 0, 0.5f), bomb.range - 0.2f, 1 << 10);
+			foreach (Collider c in near) Assert.True(c.GetComponent<TDCreep>().life < lives[System.Array.IndexOf(creeps, c.GetComponent<TDCreep>())]);
+			most = System.Math.Max(most, near.Length);
+		}
+		Assert.True(most > 1);
+		AssertNoErrors();
+	}
+}
