@@ -8,7 +8,7 @@ public class TowerTests : GameTest
 {
 	static SUIRoot Root { get { return LevelManager.Instance.suiRootRef; } }
 
-	/// <summary>A click on the cell, then the tower button pressed twice (the second press builds).</summary>
+	/// <summary>A click on the cell, then the tower button pressed twice (the second press builds); the bar slides away.</summary>
 	static TDTower Build(string cell, DataStorage.TowerType type)
 	{
 		Host.Click(GameObject.Find(cell));
@@ -17,7 +17,7 @@ public class TowerTests : GameTest
 		Host.Click(button);
 		Host.Frame();
 		Host.Click(button);
-		Host.Frame();
+		Host.RunFrames(10);
 		return DataStorage.Instance.SelectedTower;
 	}
 
@@ -132,6 +132,7 @@ public class TowerTests : GameTest
 		if (ammo != null) Assert.NotNull(pool.GetChild(0).GetComponent(ammo));
 		AssertNoErrors();
 	}
+
 	[Fact]
 	public void BombDamagesEveryCreepInItsRange()
 	{
@@ -154,6 +155,85 @@ public class TowerTests : GameTest
 			most = System.Math.Max(most, near.Length);
 		}
 		Assert.True(most > 1);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void SelectedTowerShowsItsSkillsUpgradesForItsCostAndIsDestroyedFreeingItsCell()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		TDTower tower = Build("cell_91", DataStorage.TowerType.Arrow);
+		Host.RunSeconds(7.5f);
+		Host.Click(tower.gameObject);
+		Host.RunFrames(15);
+		SUITowerInfo info = Root.towerInfoRef;
+		Assert.True(info.Active);
+		Assert.Equal(new[] { "225", "1", "8" }, new[] { info.txtRay.Text, info.txtRate.Text, info.txtDamage.Text });
+		Assert.Equal(new[] { "-128", "-320", "-640" }, new[] { info.txtUpgradeGold.Text, info.txtUpgradeRock.Text, info.txtUpgradeWood.Text });
+
+		int[] stock = Stock();
+		Host.Click(info.btnUpgrade.gameObject);
+		Assert.Equal(new[] { stock[0] - 128, stock[1] - 320, stock[2] - 640 }, Stock());
+		Assert.False(tower.Enable);
+		Host.RunSeconds(7.5f);
+		Assert.True(tower.Enable);
+		Assert.Equal(1, tower.UpgradeLevel);
+		Assert.Equal(new[] { 248, 9 }, new[] { tower.tower.skill.range.current, tower.tower.skill.damage.current });
+		Assert.Equal(new[] { "248", "1", "9" }, new[] { info.txtRay.Text, info.txtRate.Text, info.txtDamage.Text });
+
+		// The refund is the upgraded cost less 60 %.
+		stock = Stock();
+		Host.Click(info.btnDestroy.gameObject);
+		Assert.Equal(new[] { stock[0] + 51, stock[1] + 128, stock[2] + 256 }, Stock());
+		Host.RunSeconds(7.5f);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Tower"));
+		Assert.True(GameObject.Find("cell_91").GetComponent<TDCell>().IsEmpty);
+		Assert.False(info.Active);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void TownBuildingsYieldOverTheirDelayAndTheWorkshopUpgradesThemForResources()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		SUIResources resources = Root.resourcesRef;
+		Assert.Equal("225  /  825", resources.goldRef.Text);
+		// Two arrow towers hold the town while the buildings work.
+		Build("cell_91", DataStorage.TowerType.Arrow);
+		Build("cell_03", DataStorage.TowerType.Arrow);
+		Assert.Equal("65  /  825", resources.goldRef.Text);
+
+		// Town hall, stone mine and lumber mill each add ten times the base amount after 90 s (100 - 2 * bastion).
+		int[] before = Stock();
+		RunUntil(() => { int[] now = Stock(); bool added = now[0] - before[0] >= 200; if (!added) before = now; return added; }, 95, 1f / 30);
+		Assert.InRange(Time.timeSinceLevelLoad, 90f, 92f);
+		int[] stock = Stock();
+		Assert.Equal(new[] { 200, 500, 1000 }, new[] { stock[0] - before[0], stock[1] - before[1], stock[2] - before[2] });
+		Assert.Equal(stock[0] + "  /  825", resources.goldRef.Text);
+
+		// The workshop offers the town hall's upgrade (yield 200 + 20, times 1 of each resource).
+		TDBuilding hall = LevelManager.Instance.townBaseRef.TownHall;
+		Host.Click(GameObject.Find("WorkShop"));
+		Host.RunFrames(15);
+		SUIWorkshopUpgrade upgrade = Root.workshopRef.upgradeRef;
+		Assert.True(Root.workshopRef.Active);
+		Assert.Equal(new[] { "220", "220", "220" }, new[] { upgrade.txtGold.Text, upgrade.txtRock.Text, upgrade.txtWood.Text });
+		// The stone mine's costs 550 of each: the gold is short, so nothing at all is taken.
+		Host.Click(Root.workshopRef.btnRock.gameObject);
+		Host.Click(upgrade.btnUpgrade.gameObject);
+		Assert.Equal(stock, Stock());
+		Assert.Equal(new[] { Color.red, Color.white, Color.white }, new[] { upgrade.txtGold.TextColor, upgrade.txtRock.TextColor, upgrade.txtWood.TextColor });
+		Host.Click(Root.workshopRef.btnGold.gameObject);
+		Host.Click(upgrade.btnUpgrade.gameObject);
+		Assert.Equal(new[] { stock[0] - 220, stock[1] - 220, stock[2] - 220 }, Stock());
+		Assert.True(hall.IsUpgrading);
+		Assert.Equal(1, hall.UpgradeLevel);
+		// Ten seconds, counted again once the amount gathered before the upgrade has been added.
+		Host.RunSeconds(12);
+		Assert.False(hall.IsUpgrading);
+		Assert.True(hall.Enable);
 		AssertNoErrors();
 	}
 }
