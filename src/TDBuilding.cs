@@ -170,6 +170,8 @@ public class TDBuilding : MonoBehaviour {
 		// The upgrade timer starts now.
 		cTime = Time.time;
 		_upgradeLevel++;
+		// The yield the workshop offered (amountOfResourceUpgrade) becomes the building's own.
+		building.amountOfResource = building.amountOfResourceUpgrade;
 		tempBool = true;
 		IsUpgrading = true;
 	}

@@ -230,6 +230,7 @@ public class TowerTests : GameTest
 		Assert.Equal(new[] { stock[0] - 220, stock[1] - 220, stock[2] - 220 }, Stock());
 		Assert.True(hall.IsUpgrading);
 		Assert.Equal(1, hall.UpgradeLevel);
+		Assert.Equal(220, hall.building.amountOfResource);
 		// Ten seconds, counted again once the amount gathered before the upgrade has been added.
 		Host.RunSeconds(12);
 		Assert.False(hall.IsUpgrading);
