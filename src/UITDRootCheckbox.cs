@@ -34,10 +34,10 @@ public class UITDRootCheckbox : MonoBehaviour
 
 
     /// <summary>
-    /// About one sixth, the step between six checkboxes; a stored volume is divided by it to find
+    /// The volume step between six checkboxes (0 to 1); a stored volume is divided by it to find
     /// the box to check.
     /// </summary>
-    float itemVal = 0.16667f;
+    float itemVal = 0.2f;
 
     //-----------------------------------------------------
     void Start()
@@ -46,8 +46,6 @@ public class UITDRootCheckbox : MonoBehaviour
         int indx = -1;
         if (type == GroupType.Music)
         {
-            // This rounds VolumeMobile/(1/6), while HandleCheckboxEvent stores 0.2*ID, so box 5
-            // saves 1.0, which reads back as index 6 and leaves no box checked.
             indx = Mathf.RoundToInt(DataManager.Instance.VolumeMobile / itemVal);
         }
         else if (type == GroupType.Effect)
