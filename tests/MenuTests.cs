@@ -28,10 +28,11 @@ public class MenuTests : GameTest
 		Host.RunSeconds(1.5f);
 		Assert.True(Host.Click(button(root.menuRef).gameObject));
 		Host.RunSeconds(1);
+		Assert.False(root.menuRef.Active);
 	}
 
 	[Fact]
-	public void FingerprintTapRevealsTheButtonsAndEachOpensItsPage()
+	public void FingerprintTapRevealsTheButtonsAndQuitFadesAndQuits()
 	{
 		OpenMenu();
 		UITDMainMenu menu = root.menuRef;
@@ -46,10 +47,11 @@ public class MenuTests : GameTest
 		Assert.Equal(top.StartPosition.y, top.Y, 3);
 		Assert.Equal(menu.playBtn.InitPosition, menu.playBtn.transform.localPosition);
 
-		Assert.True(Host.Click(menu.playBtn.gameObject));
+		Assert.True(Host.Click(menu.quitBtn.gameObject));
+		Host.RunSeconds(0.5f);
+		Assert.False(Host.HasQuit);
 		Host.RunSeconds(1);
-		Assert.True(root.gameModesRef.Active);
-		Assert.False(menu.Active);
+		Assert.True(Host.HasQuit);
 		AssertNoErrors();
 	}
 
@@ -82,22 +84,25 @@ public class MenuTests : GameTest
 		Open(m => m.playBtn);
 		UITDGameModes modes = root.gameModesRef;
 		UITDLevels levels = root.levelsRef;
+		Assert.True(modes.Active);
 		Assert.True(Host.Click(modes.storyBtn.gameObject));
 		Host.RunSeconds(1.5f);
 		Assert.False(modes.Active);
 		Assert.True(root.seasonsRef.Active && levels.Active);
-		Assert.All(levels.unlockedBtns, b => Assert.True(b.Active));
+		Swipe(-300);
+		Assert.Equal(1, UITDSeasons.selectedSeason);
 
-		// Back returns to the game modes; Story comes back to the seasons.
+		// Back returns to the game modes; Story comes back to the first season, all of it open.
 		Assert.True(Host.Click(root.seasonsRef.backBtn.gameObject));
 		Host.RunSeconds(1.5f);
 		Assert.True(modes.Active);
 		Assert.False(root.seasonsRef.Active);
 		Assert.True(Host.Click(modes.storyBtn.gameObject));
 		Host.RunSeconds(1.5f);
+		Assert.Equal(0, UITDSeasons.selectedSeason);
+		Assert.All(levels.unlockedBtns, b => Assert.True(b.Active));
 
 		Swipe(-300);
-		Assert.Equal(1, UITDSeasons.selectedSeason);
 		Assert.Equal(new[] { true, true, false, false, false }, System.Array.ConvertAll(levels.unlockedBtns, b => b.Active));
 		Assert.Equal(new[] { false, false, true, true, true }, System.Array.ConvertAll(levels.lockedBtns, b => b.Active));
 		Assert.Equal("7", levels.unlockedBtns[1].Label);
@@ -143,6 +148,85 @@ public class MenuTests : GameTest
 			Assert.Equal("buy_button", survival.transform.FindChild("Background").GetComponent<UISprite>().spriteName);
 			Assert.Equal("buy_button", survival.GetComponent<UIImageButton>().normalSprite);
 		}
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void SettingsSetTheVolumeEverywhereKeepTheQualityAndTheLanguageButtonGoesToLanguages()
+	{
+		Open(m => m.settingsBtn);
+		UITDSettings settings = root.settingsRef;
+		Assert.True(settings.Active);
+		Assert.True(Host.Click(settings.volumeBtns[1].gameObject));
+		Assert.True(Host.Click(settings.qualityBtns[2].gameObject));
+		Assert.Equal(0.5f, DataManager.Instance.VolumeMobile);
+		Assert.Equal(0.5f, GameObject.Find("MenuContainer").GetComponent<MenuContainer>().audioBg.volume);
+		NewRun();
+		Assert.Equal(DataManager.Language.EN, DataManager.Instance.SelectedLanguage);
+		Assert.Equal(0.5f, DataManager.Instance.VolumeMobile);
+		Assert.Equal(4, DataManager.Instance.Quality);
+
+		Assert.True(Host.Click(settings.languageBtn.gameObject));
+		RunUntil(() => Application.loadedLevelName == "0_language", 2);
+		Assert.Equal(DataManager.Language.None, DataManager.Instance.SelectedLanguage);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void MusicCheckboxesCheckTheBoxOfTheVolumeAndAClickSetsIt()
+	{
+		Open(m => m.settingsBtn);
+		Assert.Equal(1f, DataManager.Instance.VolumeMobile);
+		UITDCheckbox full = GameObject.Find("checkbox_5").GetComponent<UITDCheckbox>();
+		UITDCheckbox box = GameObject.Find("checkbox_3").GetComponent<UITDCheckbox>();
+		Assert.True(full.isChecked);
+		Assert.True(Host.Click(box.gameObject));
+		Assert.True(box.isChecked);
+		Assert.False(full.isChecked);
+		Assert.Equal(0.6f, DataManager.Instance.VolumeMobile, 4);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void HelpPagesSlideForwardAndBackAndBackReturnsToTheMenu()
+	{
+		Open(m => m.helpBtn);
+		UITDHelp help = root.helpRef;
+		Assert.True(help.Active);
+		Assert.Equal(Messages.Instance.info_AIR_TOWER, help.slide.infoBtns[9].transform.FindChild("txt").GetComponent<Label2D>().Text);
+		Assert.Equal(0, help.slide.transform.localPosition.x, 0);
+		Swipe(-400);
+		float forward = help.slide.transform.localPosition.x;
+		Assert.True(forward < -600, "forward at " + forward);
+		Swipe(400);
+		Assert.True(help.slide.transform.localPosition.x > forward + 600);
+
+		Assert.True(Host.Click(help.backBtn.gameObject));
+		Host.RunSeconds(1.5f);
+		Assert.False(help.Active);
+		Assert.True(root.menuRef.Active && root.menuRef.playBtn.Active);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void WarningShowsItsTextThenHidesAndTheShareButtonLogsInAndPostsTheMainFeed()
+	{
+		OpenMenu();
+		UITDWarning warning = root.warningRef;
+		warning.Show("No connection.");
+		Host.RunSeconds(1);
+		Assert.True(warning.Active);
+		Assert.Equal("No connection.", warning.warning.transform.FindChild("Label").GetComponent<UILabel>().text);
+		Assert.Equal(warning.warning.InitPosition, warning.warning.transform.localPosition);
+		Host.RunSeconds(3);
+		Assert.False(warning.Active);
+
+		Assert.True(Host.Click(root.facebookRef.fbBtn.gameObject));
+		Assert.Equal("2_main_menu", DataStorage.Instance.LastScene);
+		Assert.True(FB.IsLoggedIn);
+		Assert.NotEmpty(Messages.Instance.social_DESCRIPTION_MAIN);
+		Assert.Equal(Messages.Instance.social_DESCRIPTION_MAIN, FB.LastFeed["linkDescription"]);
+		Assert.Equal(Messages.Instance.social_TITLE, FB.LastFeed["linkName"]);
 		AssertNoErrors();
 	}
 }
