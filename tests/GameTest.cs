@@ -24,6 +24,8 @@ public abstract class GameTest : IDisposable
 		Soomla.StoreInventory.MarkPaid("tol_game", false);
 		Soomla.StoreController.StopIabServiceInBg();
 		foreach (FieldInfo f in typeof(Soomla.Events).GetFields()) f.SetValue(null, null);
+		AdmobAdAgent.OnReceiveAdInterstitial = null;
+		AdmobAdAgent.OnFailedToReceiveAdInterstitial = null;
 		UnityEngine.Random.InitState(7);
 	}
 
