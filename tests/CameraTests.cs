@@ -44,7 +44,7 @@ public class CameraTests : GameTest
 		Host.Frame();
 		AssertNear(new Vector3(18, 21.5f, 8.667f), cam.position);
 
-		// The shake starts after a second, with the touch input off, and ends where it began.
+		// The shake starts after a second, with touch input off, and ends where it began.
 		Host.SetTouches();
 		Vector3 before = cam.position;
 		Camera.main.GetComponent<TDCamera>().Shake();
@@ -60,8 +60,8 @@ public class CameraTests : GameTest
 	[Fact]
 	public void DesktopCameraOrbitsAndZoomsAroundTheOriginThatEdgesAndKeysScroll()
 	{
-		// PlatformType is always Android here, so a desktop manager logs the mismatch and adds no
-		// script; the desktop camera is added as the manager would on a desktop platform.
+		// PlatformType is always Android, so a desktop manager logs the mismatch and adds no script;
+		// the desktop camera is added as the manager would add it on a desktop.
 		GameObject cam = new GameObject("Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
