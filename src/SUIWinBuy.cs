@@ -84,7 +84,7 @@ public class SUIWinBuy : MonoBehaviour
         LevelManager.Instance.ResumeGame();
         LevelManager.Instance.wavesRef.DestroyWave();
         
-        StartCoroutine("HandleFadeComplete");
+        FadeScreen.Instance.FadeComplete += HandleFadeComplete;
         
     }
 
