@@ -46,10 +46,6 @@ public class FBScene : MonoBehaviour
     }
     private void PostOnFB()
     {
-        // LastScene is overwritten before the branches below are tested. With this value only the
-        // "main" branch matches, and every return path loads the main menu.
-        DataStorage.Instance.LastScene = "2_main_menu";
-
         string _link ="";
         if (DataStorage.Instance.LastScene.Contains("main")) {
             _link = DataStorage.Instance.linkGooglePlay;
