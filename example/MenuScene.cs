@@ -14,6 +14,7 @@ public static partial class Scenes
 		GameObject music = Obj("audioBg", container.gameObject);
 		container.audioBg = Add<AudioSource>(music);
 		Add<AudioMobile>(music);
+		Add<RestoreTransaction>(Obj("RestoreTransaction"));
 
 		GameObject rootGo = Obj("UITDRoot");
 		Add<UIRoot>(rootGo);
