@@ -465,8 +465,10 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null) DoDestroy(go);
+			// More passes, as for a load, for objects that OnDestroy made (FadeScreen.Instance).
+			for (int pass = 0; pass < 3; pass++)
+				foreach (GameObject go in objects.ToArray())
+					if (go.transform.parent == null) DoDestroy(go);
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
