@@ -45,7 +45,7 @@ public class SUIWinner : SUI
 	void HandleFadeComplete ()
 	{
 		FadeScreen.Instance.FadeComplete -= HandleFadeComplete;
-		DataStorage.Instance.LoadScene ("main_menu");
+		DataStorage.Instance.LoadScene ("2_main_menu");
 	}
 	
 	void OnDestroy ()
