@@ -83,7 +83,6 @@ public class SUITutorial : SUI
 		if(Index == 7)
 		{
 			Debug.Log("in 7");
-			DataStorage.Instance.ResourcesChanged -= HandleResourcesChanged;
 			playTuts = true;
 			Index = 7;
 			rootRef.tutorialRef.Active = true;

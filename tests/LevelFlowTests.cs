@@ -169,7 +169,13 @@ public class LevelFlowTests : GameTest
 		Assert.True(Host.Click(GameObject.Find("cell_90")));
 		Assert.Equal(texts[10], Text(tutorial.txt));
 		Assert.True(LevelManager.Instance.wavesRef.Loop);
-		Defend(() => TDWave.waveCount == 4, 120);
+
+		// The next bastion's stock reached, it tells what advancing takes and points at the button.
+		Defend(() => tutorial.Index == 12, 600);
+		Assert.Contains(DataStorage.Instance.NextLevel.resource.wood.ToString(), Text(tutorial.txt));
+		Assert.True(LevelManager.Instance.suiRootRef.advanceBtnRef.indicator.Show);
+		Assert.True(Host.Click(tutorial.btnArrow.gameObject));
+		Assert.Equal(texts[12], Text(tutorial.txt));
 		AssertNoErrors();
 	}
 
