@@ -443,9 +443,7 @@ namespace UnityEngine
 
 		static void DoLoadLevel(string name)
 		{
-			for (int pass = 0; pass < 3; pass++)
-				foreach (GameObject go in objects.ToArray())
-					if (go.InScene && go.transform.parent == null && !go.keepOnLoad) DoDestroy(go);
+			DestroyRoots(go => go.InScene && !go.keepOnLoad);
 			destroyQueue.Clear();
 			Application.loadedLevelName = name;
 			Time.timeSinceLevelLoad = 0;
@@ -463,12 +461,17 @@ namespace UnityEngine
 				if (go.InScene && go.transform.parent == null) Refresh(go);
 		}
 
-		internal static void Reset()
+		/// <summary>Destroys the chosen root objects, again for those that a script's OnDestroy makes.</summary>
+		static void DestroyRoots(Predicate<GameObject> chosen)
 		{
-			// Again for objects that a script's OnDestroy makes, as a scene load does.
 			for (int pass = 0; pass < 3; pass++)
 				foreach (GameObject go in objects.ToArray())
-					if (go.transform.parent == null) DoDestroy(go);
+					if (go.transform.parent == null && chosen(go)) DoDestroy(go);
+		}
+
+		internal static void Reset()
+		{
+			DestroyRoots(go => true);
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
