@@ -33,6 +33,9 @@ public static partial class Scenes
 		menu.txtBack = Label(menu.btnBack.gameObject, "txt");
 		Add<AudioSource>(menu.gameObject).clip = new AudioClip("menu_show", 1f);
 		menu.audioClick = new AudioClip("click", 0.5f);
+
+		// The share button, beside the menu.
+		Button<SUIBtnFacebook>(root.gameObject, "btn_fb");
 	}
 
 	static SUICoin Coin(GameObject go)

@@ -136,23 +136,23 @@ public class ServiceTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(LevelManager.GameMode.Story)]
-	[InlineData(LevelManager.GameMode.Survival)]
-	public void LevelShareButtonLogsInAndPostsTheTextOfItsMode(LevelManager.GameMode mode)
+	[InlineData("3_story_season_1", "STORY", "9")]
+	[InlineData("4_survival_season_1", "SURVIVAL", "")]
+	[InlineData("5_map", "MAP", "8")]
+	public void ShareButtonOfALevelOrTheMapLogsInAndPostsItsText(string scene, string text, string bastion)
 	{
-		if (mode == LevelManager.GameMode.Story) StartStory(9);
-		else
-		{
-			ChooseEnglish();
-			Host.LoadScene("4_survival_season_1");
-		}
+		// Bastion 9: played, or on the map once bastion 8 is won.
+		ChooseEnglish();
+		DataManager.Instance.Season = 1;
+		DataManager.Instance.Level = 3;
+		Host.LoadScene(scene);
 		Host.RunSeconds(1);
-		SUIBtnFacebook button = (SUIBtnFacebook)LevelManager.Instance.suiRootRef.menuRef.btnFb;
+		SUIBtnFacebook button = GameObject.Find("btn_fb").GetComponent<SUIBtnFacebook>();
 		Assert.True(DataStorage.Instance.FBInit);
 		Assert.True(Host.Click(button.gameObject));
 		Assert.True(FB.IsLoggedIn);
-		Assert.Equal(mode == LevelManager.GameMode.Story ? Messages.Instance.social_DESCRIPTION_STORY.Replace("XlevelX", "9")
-			: Messages.Instance.social_DESCRIPTION_SURVIVAL, FB.LastFeed["linkDescription"]);
+		string expected = (string)typeof(Messages).GetField("social_DESCRIPTION_" + text).GetValue(Messages.Instance);
+		Assert.Equal(expected.Replace("XlevelX", bastion), FB.LastFeed["linkDescription"]);
 		Assert.True(button.Enable);
 		AssertNoErrors();
 	}
