@@ -63,6 +63,27 @@ public abstract class GameTest : IDisposable
 		Assert.True(condition(), "The condition did not hold within " + seconds + " seconds.");
 	}
 
+	protected int kills;
+
+	/// <summary>
+	/// Runs the level while defenders at the gate kill, through the creep's own Hit, every creep
+	/// that comes near the town door, until the condition holds.
+	/// </summary>
+	protected void Defend(Func<bool> condition, float seconds, float step = 1f)
+	{
+		RunUntil(() =>
+		{
+			foreach (GameObject go in GameObject.FindGameObjectsWithTag("Creep"))
+			{
+				TDCreep creep = go.GetComponent<TDCreep>();
+				if (!creep.isAlive || Vector3.Distance(go.transform.position, Scenes.TownDoor) > 2.5f) continue;
+				creep.Hit((int)creep.life + 1);
+				kills++;
+			}
+			return condition();
+		}, seconds, step);
+	}
+
 	protected static void AssertNoErrors()
 	{
 		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Error"));

@@ -5,27 +5,6 @@ using Xunit;
 
 public class LevelFlowTests : GameTest
 {
-	int kills;
-
-	/// <summary>
-	/// Runs the level while defenders at the gate kill, through the creep's own Hit, every creep
-	/// that comes near the town door, until the condition holds.
-	/// </summary>
-	void Defend(Func<bool> condition, float seconds, float step = 1f)
-	{
-		RunUntil(() =>
-		{
-			foreach (GameObject go in GameObject.FindGameObjectsWithTag("Creep"))
-			{
-				TDCreep creep = go.GetComponent<TDCreep>();
-				if (!creep.isAlive || Vector3.Distance(go.transform.position, Scenes.TownDoor) > 2.5f) continue;
-				creep.Hit((int)creep.life + 1);
-				kills++;
-			}
-			return condition();
-		}, seconds, step);
-	}
-
 	/// <summary>Plays until the town and the kills bring the next bastion's resources, then clicks advance and next.</summary>
 	void Advance(bool wait = true)
 	{

@@ -79,12 +79,7 @@ public class ServiceTests : GameTest
 		StartStory(6);
 		Host.RunSeconds(1);
 		SUIRoot root = LevelManager.Instance.suiRootRef;
-		// The stock the next bastion asks for, set as the buildings' yields set it; gathering it
-		// takes minutes of play.
-		DataStorage.Level next = DataStorage.Instance.NextLevel;
-		DataStorage.Instance.Gold = next.resource.gold;
-		DataStorage.Instance.Rock = next.resource.rock;
-		DataStorage.Instance.Wood = next.resource.wood;
+		Defend(() => root.advancePanelRef.btnNextLevel.Active, 600);
 		Assert.True(Host.Click(root.advanceBtnRef.gameObject));
 		Host.RunSeconds(1);
 		Assert.True(Host.Click(root.advancePanelRef.btnNextLevel.gameObject));

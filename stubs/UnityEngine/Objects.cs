@@ -356,7 +356,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, value);
-			if (m == null)
+			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
