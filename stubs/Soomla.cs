@@ -103,7 +103,6 @@ namespace Soomla
 		public static void Initialize(IStoreAssets storeAssets)
 		{
 			assets = storeAssets;
-			if (Events.OnBillingNotSupported != null) Events.OnBillingNotSupported();
 		}
 
 		public static void StartIabServiceInBg() { ServiceRunning = true; }

@@ -10,18 +10,13 @@ namespace UnityEngine
 		/// <summary>Builds the objects of a scene; Application.LoadLevel calls it with the scene name.</summary>
 		public static Action<string> SceneBuilder;
 
-		/// <summary>Every line the game logged; printed as well when Echo is set.</summary>
+		/// <summary>Every line the game logged.</summary>
 		public static readonly List<string> Log = new List<string>();
-		public static bool Echo;
 
 		/// <summary>Set once the game has called Application.Quit.</summary>
 		public static bool HasQuit { get; internal set; }
 
-		internal static void Write(string line)
-		{
-			Log.Add(line);
-			if (Echo) Console.WriteLine(line);
-		}
+		internal static void Write(string line) { Log.Add(line); }
 
 		/// <summary>A new object kept out of the scene, to be registered and instantiated.</summary>
 		public static GameObject Prefab(string name)

@@ -30,7 +30,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, A, D, S, W, Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, Return
+		None, A, D, S, W, Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -345,11 +345,11 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
-		public float mass { get; set; } = 1f;
 
+		/// <summary>An impulse changes the velocity at once, a force over the frame (unit mass).</summary>
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			velocity = velocity + (mode == ForceMode.Impulse ? force / mass : force * Time.deltaTime / mass);
+			velocity = velocity + (mode == ForceMode.Impulse ? force : force * Time.deltaTime);
 		}
 	}
 
