@@ -63,7 +63,6 @@ namespace UnityEngine
 		internal bool activeSelfValue = true;
 		internal bool isPrefab;
 		internal bool keepOnLoad;
-		internal bool wasActive;
 		Transform _transform;
 
 		public string tag = "Untagged";
