@@ -33,6 +33,7 @@ public class SUIMenuMap : SUI
 		audio.Play();
 		btnClicked = btn;
 		FadeScreen.Instance.FadeIn(audio.clip.length);
+		FadeScreen.Instance.FadeComplete -= HandleFadeComplete;
 		FadeScreen.Instance.FadeComplete += HandleFadeComplete;
 	}
 

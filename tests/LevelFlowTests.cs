@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,13 @@ public class LevelFlowTests : GameTest
 	}
 
 	static string Text(Label2D label) { return label.Text.Replace("\n", ""); }
+
+	/// <summary>The handlers waiting for the fade to black, each of which runs once when it completes.</summary>
+	static int FadeListeners()
+	{
+		Delegate listeners = (Delegate)typeof(FadeScreen).GetField("FadeComplete", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(FadeScreen.Instance);
+		return listeners == null ? 0 : listeners.GetInvocationList().Length;
+	}
 
 	[Fact]
 	public void AdvancingAtTheNextLevelsResourcesSavesTheProgressAndLoadsTheMap()
@@ -252,7 +260,10 @@ public class LevelFlowTests : GameTest
 		Assert.Equal(coins[5].transform.position, GameObject.Find("new_coin").transform.position);
 		Assert.True(map.menuRef.Active);
 		Assert.Equal(Messages.Instance.ingame_BTN_NEXT_LEVEL, map.menuRef.txtNext.Text);
+		// A second press before the fade completes leaves one handler to load the scene.
 		Assert.True(Host.Click(GameObject.Find(button)));
+		Assert.True(Host.Click(GameObject.Find(button)));
+		Assert.Equal(1, FadeListeners());
 		Host.RunSeconds(1);
 		Assert.Equal(scene, Application.loadedLevelName);
 		AssertNoErrors();
