@@ -66,6 +66,7 @@ public class SUIMsgBoxWin : SUI
     set
     {
       buyRef.Active = true;
+      msgRef.Active = false;
       quitRef.Active = false;
       ShowWithMotion();
     }

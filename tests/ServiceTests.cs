@@ -86,6 +86,7 @@ public class ServiceTests : GameTest
 		Host.RunSeconds(1);
 		SUIWinBuy buy = root.msgBoxRef.buyRef;
 		Assert.True(root.msgBoxRef.ShowBuyWin);
+		Assert.False(root.msgBoxRef.msgRef.Active);
 		Assert.Equal(Messages.Instance.msg_BUY.Replace(" ", ""), buy.Text.Replace(" ", ""));
 		if (answer == "paid") Soomla.StoreInventory.MarkPaid("tol_game", true);
 
