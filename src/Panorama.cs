@@ -17,7 +17,8 @@ public class Panorama : GameObject2D
 		iTween.MoveTo(gameObject, iTween.Hash("x", (-Width+Camera2D.Instance.Screen2D.Width)/pixelsPerUnit , "time", sound.length+2, "easetype", iTween.EaseType.linear));
 		txtSubtitle.Text = Messages.Instance.outroTxts[0];
 		yield return new WaitForSeconds(sound.length-1);
-		StartCoroutine("NextScene");
+		if(!isLoading)
+			StartCoroutine("NextScene");
 	}
 
 	void Update () 

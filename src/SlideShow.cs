@@ -11,7 +11,7 @@ public class SlideShow : MonoBehaviour
 
 	void Awake()
 	{
-		audio.volume = DataManager.Instance.VolumeMobile;
+		audio.volume = 0;
 	}
 
 	public IEnumerator Start()
@@ -40,7 +40,8 @@ public class SlideShow : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		}
 		yield return new WaitForSeconds(delays[delays.Length-1]);
-		StartCoroutine("NextScene");
+		if(!isLoading)
+			StartCoroutine("NextScene");
 	}
 
 	void Update () 
