@@ -36,8 +36,8 @@ public class UITDCarousel : UITDSlide {
 	// ------------------------------
 	void NextSeason()
 	{
-		// Never steps onto the last entry: the highest index it reaches is Length - 2.
-		if(highlightedSeason.Index < infoBtns.Length - 2)
+		// Stays on the last entry: the highest index it reaches is Length - 1.
+		if(highlightedSeason.Index < infoBtns.Length - 1)
 		{
 			highlightedSeason = infoBtns[highlightedSeason.Index + 1].GetComponent<UITDSeason>();
 		}

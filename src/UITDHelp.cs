@@ -76,6 +76,8 @@ public class UITDHelp : UITDParent
     //------------------------------------------------
     IEnumerator Hide()
     {
+        // A Show still waiting would hook the back button after this Hide has unhooked it.
+        StopCoroutine("Show");
         // Same off-screen spot as in Start, so the next Show animates from where Hide left it.
         Vector3 underScreen = new Vector3(Screen.width * 0.5f, -backBtn.itemHeight, backBtn.transform.localPosition.z);
         iTween.MoveTo(backBtn.gameObject, iTween.Hash("position", underScreen, "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeOutBack));

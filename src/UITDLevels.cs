@@ -48,7 +48,8 @@ public class UITDLevels : UITDParent
         FadeScreen.Instance.FadeIn();
         DataManager.Instance.Season = UITDSeasons.selectedSeason;
         DataManager.Instance.Level = selectedLevel;
-        // HandleFadeComplete removes itself, so this subscription fires only once per click.
+        // HandleFadeComplete removes itself; a tap before the fade completes replaces the earlier subscription.
+        FadeScreen.Instance.FadeComplete -= new FadeScreen.fadeComplete(HandleFadeComplete);
         FadeScreen.Instance.FadeComplete += new FadeScreen.fadeComplete(HandleFadeComplete);
     }
 

@@ -25,6 +25,8 @@ public class UITDSeasons : UITDParent
 	public UITDCarousel carouselRef;
 	public UITDButton backBtn;
 
+	bool isHiding;
+
 	void Awake()
 	{
 		base.Awake();
@@ -55,6 +57,7 @@ public class UITDSeasons : UITDParent
 
 	void OnEnable()
 	{
+		isHiding = false;
 		StartCoroutine("ShowLevels");
 	}
 
@@ -89,6 +92,7 @@ public class UITDSeasons : UITDParent
 	/// </summary>
 	IEnumerator HideLevels()
 	{
+		isHiding = true;
 		// hide levels
 		if(Hide != null) Hide();
 		
@@ -110,11 +114,11 @@ public class UITDSeasons : UITDParent
 	}
 
 	/// <summary>
-	/// Escape starts HideLevels on every key press, even while a hide is already running.
+	/// Escape starts HideLevels unless a hide is already running.
 	/// </summary>
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape) && !isHiding)
 		{
 			StartCoroutine("HideLevels");
 		}
