@@ -405,7 +405,7 @@ public class SaveFile
 
             Flag p = new Flag(name, FlagType.vector);
 
-            if (p.type != FlagType.vector)
+            if (flags[index].type != FlagType.vector)
             {
                 throw new System.Exception("Wrong flag type");
             }
@@ -436,7 +436,7 @@ public class SaveFile
 
             Flag p = new Flag(name, FlagType.floatingPoint);
 
-            if (p.type != FlagType.floatingPoint)
+            if (flags[index].type != FlagType.floatingPoint)
             {
                 throw new System.Exception("Wrong flag type");
             }
@@ -465,7 +465,7 @@ public class SaveFile
 
             Flag p = new Flag(name, FlagType.boolean);
 
-            if (p.type != FlagType.boolean)
+            if (flags[index].type != FlagType.boolean)
             {
                 throw new System.Exception("Wrong flag type");
             }
@@ -495,7 +495,7 @@ public class SaveFile
 
             Flag p = new Flag(name, FlagType.text);
 
-            if (p.type != FlagType.text)
+            if (flags[index].type != FlagType.text)
             {
                 throw new System.Exception("Wrong flag type");
             }
@@ -524,7 +524,7 @@ public class SaveFile
 
             Flag p = new Flag(name, FlagType.integer);
 
-            if (p.type != FlagType.integer)
+            if (flags[index].type != FlagType.integer)
             {
                 throw new System.Exception("Wrong flag type");
             }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -28,5 +29,14 @@ public class SettingsTests : GameTest
 		Assert.Equal(2, DataManager.Instance.Quality);
 		Assert.Equal(7, DataManager.Instance.TopBastion);
 		Assert.Equal(purchase, DataManager.Instance.IsPurchase);
+	}
+
+	[Fact]
+	public void SettingAFlagWithAValueOfAnotherTypeFailsAndKeepsTheFlag()
+	{
+		SaveFile save = new SaveFile("flags", true);
+		save.addFlag("topBastion", 7);
+		Assert.Equal("Wrong flag type", Assert.Throws<Exception>(() => save.setFlag("topBastion", "seven")).Message);
+		Assert.Equal(7, save.getValueAsInt("topBastion"));
 	}
 }
