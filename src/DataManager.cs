@@ -155,7 +155,11 @@ public class DataManager{
             return !PlayerPrefs.HasKey("Lumnia");
         }
         set {
-            PlayerPrefs.DeleteAll();
+            if (value) {
+                PlayerPrefs.DeleteKey("Lumnia");
+            } else {
+                PlayerPrefs.SetInt("Lumnia", 1);
+            }
         }
     }
 

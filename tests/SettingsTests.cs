@@ -39,4 +39,14 @@ public class SettingsTests : GameTest
 		Assert.Equal("Wrong flag type", Assert.Throws<Exception>(() => save.setFlag("topBastion", "seven")).Message);
 		Assert.Equal(7, save.getValueAsInt("topBastion"));
 	}
+
+	[Fact]
+	public void TheTutorialStaysHiddenOnceTurnedOffAndShowsWhenTurnedOnAgain()
+	{
+		Assert.True(DataManager.Instance.ShowTutorial);
+		DataManager.Instance.ShowTutorial = false;
+		Assert.False(DataManager.Instance.ShowTutorial);
+		DataManager.Instance.ShowTutorial = true;
+		Assert.True(DataManager.Instance.ShowTutorial);
+	}
 }

@@ -157,6 +157,8 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
+		public static void SetInt(string key, int value) { values[key] = value; }
+		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 	}
 
