@@ -95,7 +95,7 @@ public class Randomizer
 	{
 		int ranTemp = randomNr(min,max);
 
-		if(lastNumber!=-999999)//the first time we have not generated any numbers yet so we should just produce one
+		if(lastNumber!=-999999 && min!=max)//the first time we have not generated any numbers yet so we should just produce one; a range of one number has no other
 		  while(ranTemp==_lastNumber)
 		{
 			ranTemp = randomNr(min,max);
@@ -130,9 +130,9 @@ public class Randomizer
 	protected int randomNr(int Lowerbound,int Upperbound)
 	{
 		float d;
-		float m = Upperbound - Lowerbound;
+		int m = Math.Abs(Upperbound - Lowerbound) + 1;
 
-		d = m * (float)r.NextDouble() + Lowerbound;
+		d = r.Next(m) + Math.Min(Lowerbound, Upperbound);
 
 		d = Mathf.Round(d);
 

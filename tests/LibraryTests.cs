@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -113,5 +114,22 @@ public class LibraryTests : GameTest
 			Assert.InRange(id, 1000000, 2000000);
 			Assert.True(ids.Add(id));
 		}
+	}
+
+	[Fact]
+	public void RandomizerDrawsItsEndsAsOftenAsItsMiddleAndRepeatsTheOneNumberOfItsRange()
+	{
+		// The generator is seeded, as GameTest seeds the engine's, so the draws repeat.
+		Randomizer dice = new Randomizer(1, 3);
+		typeof(Randomizer).GetField("r", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dice, new System.Random(7));
+		int[] counts = new int[4];
+		for (int i = 0; i < 3000; i++) counts[dice.getRandom(true)]++;
+		for (int n = 1; n <= 3; n++) Assert.InRange(counts[n], 900, 1100);
+
+		Randomizer one = new Randomizer(4, 4);
+		Assert.Equal(4, one.getSemi());
+		Task<int> again = Task.Run(() => one.getSemi());
+		Assert.True(again.Wait(5000));
+		Assert.Equal(4, again.Result);
 	}
 }
