@@ -106,6 +106,7 @@ public class SaveFile
     //adding functions
     public void addFlag(string name, Vector3 val)
     {
+        checkFlag(name);
         Flag p = new Flag(name, FlagType.vector);
 
         p.x = val.x;
@@ -117,6 +118,7 @@ public class SaveFile
 
     public void addFlag(string name, float val)
     {
+        checkFlag(name);
         Flag p = new Flag(name, FlagType.floatingPoint);
 
         p.val = val;
@@ -126,6 +128,7 @@ public class SaveFile
 
     public void addFlag(string name, bool val)
     {
+        checkFlag(name);
         Flag p = new Flag(name, FlagType.boolean);
 
         p.swich = val;
@@ -135,6 +138,7 @@ public class SaveFile
 
     public void addFlag(string name, string text)
     {
+        checkFlag(name);
         Flag p = new Flag(name, FlagType.text);
 
         p.text = text;
@@ -144,6 +148,7 @@ public class SaveFile
 
     public void addFlag(string name, int val)
     {
+        checkFlag(name);
         Flag p = new Flag(name, FlagType.integer);
 
         p.intVal = val;
@@ -236,8 +241,9 @@ public class SaveFile
         }
 
         TextReader tr = new StreamReader(Application.persistentDataPath + "/" + SoftName + "/" + fName + ".sav");//read file from disk.
-        string Data = Decrypt(tr.ReadToEnd());//decrypt information
+        string Data = tr.ReadToEnd();
         tr.Close();//close stream form file
+        Data = Decrypt(Data);//decrypt information
 
         //parse the string to xml structure
         XDocument doc = XDocument.Parse(Data);
@@ -649,24 +655,28 @@ public class SaveFile
         output = "Number of flags: " + flagsList.Length.ToString();
         foreach (Flag flag in flagsList)
         {
-            output += "/rFlag #" + flagNum.ToString() + " (" + flag.flagName + ")";
+            output += "\nFlag #" + flagNum.ToString() + " (" + flag.flagName + ")";
             switch (flag.type)
             {
                 case FlagType.boolean:
-                    output += "/r\t\tFlag type: boolean, value: " + flag.swich.ToString();
+                    output += "\n\t\tFlag type: boolean, value: " + flag.swich.ToString();
                     break;
                 case FlagType.floatingPoint:
-                    output += "/r\t\tFlag type: float, value: " + flag.val.ToString();
+                    output += "\n\t\tFlag type: float, value: " + flag.val.ToString();
                     break;
                 case FlagType.text:
-                    output += "/r\t\tFlag type: string, value: " + flag.text;
+                    output += "\n\t\tFlag type: string, value: " + flag.text;
                     break;
                 case FlagType.vector:
                     Vector3 vector = new Vector3(flag.x, flag.y, flag.z);
-                    output += "/r\t\tFlag type: Vector3, value: " + vector.ToString();
+                    output += "\n\t\tFlag type: Vector3, value: " + vector.ToString();
+                    break;
+                case FlagType.integer:
+                    output += "\n\t\tFlag type: integer, value: " + flag.intVal.ToString();
                     break;
             }
-            output += "/rEnd flag #" + flagNum.ToString() + " (" + flag.flagName + ")";
+            output += "\nEnd flag #" + flagNum.ToString() + " (" + flag.flagName + ")";
+            flagNum++;
         }
 
         return output;
