@@ -26,7 +26,7 @@ public class UITDButton : UITDItem {
 	public Resolution resolution;
 	
 	private bool _isVisible = false;
-	private bool _isEnable = false;
+	private bool _isEnable = true;
 	
 	public int _index = -1;
 	public int Index
@@ -61,8 +61,8 @@ public class UITDButton : UITDItem {
 		{
 			_isVisible = value;
 			gameObject.SetActive(value);
-			// The collider is always switched on here, whatever IsEnable was before.
-			collider.enabled = true;
+			// The collider follows IsEnable, so a disabled button stays unclickable.
+			collider.enabled = _isEnable;
 		}
 	}
 	
@@ -185,10 +185,9 @@ public class UITDButton : UITDItem {
 	// -----------------------------------
 	private void Complete()
 	{
-		// For untinted buttons Complete returns early, leaving the collider off after a shake.
-		if(tint == new Color(1, 1, 1, 1)) return;
+		// Untinted buttons keep their colour; the collider comes back on after the shake either way.
+		if(tint != new Color(1, 1, 1, 1)) SetColor(Color.white);
 		
-		SetColor(Color.white);
 		collider.enabled = true;
 	}
 	
