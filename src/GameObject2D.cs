@@ -217,13 +217,13 @@ public class GameObject2D : MonoBehaviour
 
     private void SetScale()
     {
-        float x = 0;
-        float y = 0;
+        float x = 1;
+        float y = 1;
 
         if (Camera2D.Instance == null) return;
 
         // Height and Width keep the aspect ratio by using one factor for both axes. FitToScreen
-        // stretches each axis on its own. None leaves both at 0.
+        // stretches each axis on its own. None leaves both at 1.
         if (constrain == ScreenConstraints.Height)
         {
             y = Camera2D.Instance.Screen2D.Height / defaultHeight;

@@ -146,8 +146,9 @@ public class UITDItem : MonoBehaviour
 			return;
 		}
 
-		float width = 0;
-		float height = 0;
+		// None keeps the design size: both factors stay 1.
+		float width = 1;
+		float height = 1;
 		switch (constrain) {
 		case ScreenConstraints.Height:
 			// A 1080-pixel-high screen gives 1080 / 1460 ≈ 0.74 on both axes, which keeps the
