@@ -93,7 +93,7 @@ public class UITDCarousel : UITDSlide {
 		}
 		
 		// Eases 30% toward the target each frame, giving a soft stop.
-		transform.localPosition = Vector3.Slerp(transform.localPosition, new Vector3(posX, 0, 0), 0.3f);
+		transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(posX, 0, 0), 0.3f);
 		
 		float distanceMin = 9999;
 		

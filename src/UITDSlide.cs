@@ -16,7 +16,7 @@ public class UITDSlide : UITDParent
 	
 	protected float longestDistance = 1f;
 
-	bool _enable = true;
+	bool _enable = false;
 
 	public bool Enable
 	{
@@ -116,7 +116,7 @@ public class UITDSlide : UITDParent
 		if(!Input.GetMouseButtonUp(0))
 		{
 			// Eases 10% of the way toward the target each frame instead of snapping.
-			transform.localPosition = Vector3.Slerp(transform.localPosition, new Vector3(posX, 0f, 0f), 0.1f);
+			transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(posX, 0f, 0f), 0.1f);
 		}
 	}
 }
