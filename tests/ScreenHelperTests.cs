@@ -79,6 +79,69 @@ public class ScreenHelperTests : GameTest
 	}
 
 	[Fact]
+	public void ItemsWithoutAConstraintKeepTheirSizeButtonsTakeClicksAsEnabledAndSlidesIgnoreDragsComingIn()
+	{
+		UITDItem item = null;
+		GameObject2D sprite = null;
+		UITDButton shaker = null, button = null;
+		UITDSlide slide = null;
+		UITDButton Button(string name)
+		{
+			UITDButton b = Add<BoxCollider>(name).gameObject.AddComponent<UITDButton>();
+			GameObject background = new GameObject("Background");
+			background.transform.parent = b.transform;
+			background.AddComponent<UISprite>();
+			return b;
+		}
+		Load(() =>
+		{
+			Add<Camera2D>("Camera2D");
+			item = Add<UITDItem>("item");
+			item.constrain = UITDItem.ScreenConstraints.None;
+			item.itemWidth = 300;
+			item.itemHeight = 150;
+			sprite = Add<GameObject2D>("sprite");
+			sprite.Resize = true;
+			sprite.constrain = GameObject2D.ScreenConstraints.None;
+			sprite.itemWidth = 100;
+			sprite.itemHeight = 50;
+			shaker = Button("shaker");
+			shaker.anim = UITDButton.Anim.ShakePosition;
+			button = Button("button");
+			slide = Add<UITDSlide>("slide");
+			slide.infoBtns = new UITDItem[0];
+		});
+		// Without a screen constraint, items and sprites keep their design size.
+		AssertNear(Vector3.one, item.transform.localScale);
+		Assert.Equal(new[] { 300f, 150f }, new[] { item.itemWidth, item.itemHeight });
+		AssertNear(Vector3.one, sprite.transform.localScale);
+		Assert.Equal(new[] { 100, 50 }, new[] { sprite.itemWidth, sprite.itemHeight });
+
+		// A drag while the slide comes in is ignored, so it settles where it came in.
+		Host.SetMousePosition(new Vector3(640, 360, 0));
+		Host.SetMouseButton(0, true);
+		Host.Frame();
+		Host.SetMousePosition(new Vector3(240, 360, 0));
+		Host.RunFrames(5);
+		Host.SetMouseButton(0, false);
+		Host.RunSeconds(1.5f);
+		Assert.Equal(0, slide.transform.localPosition.x, 1);
+
+		// An untinted button takes clicks again once its shake is over.
+		Assert.True(Host.Click(shaker.gameObject));
+		Assert.False(Host.Click(shaker.gameObject));
+		Host.RunSeconds(1);
+		Assert.True(Host.Click(shaker.gameObject));
+		// Shown again, a button stays clickable only while enabled.
+		button.IsVisible = true;
+		Assert.True(Host.Click(button.gameObject));
+		button.IsEnable = false;
+		button.IsVisible = true;
+		Assert.False(Host.Click(button.gameObject));
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void DecorationsFollowTimeAndTheCamera()
 	{
 		Transform cloud = null, looker = null, building = null, tree = null;
