@@ -261,6 +261,7 @@ public class GameObject2D : MonoBehaviour
     private void SetPosition()
     {
         Vector3 position = Vector3.zero;
+        if (Camera2D.Instance == null) return;
         // offsetPosition is a percentage of the screen converted to world units. With
         // Screen2D.Width 1000, pixelsPerUnit 100 and offsetPosition.x 10, the object sits 1 unit
         // right of the anchor.
