@@ -62,7 +62,7 @@ public class IndicatorAnim : MonoBehaviour {
 		}
 		
 
-		if(sprite.color.a == 0)
+		if(sprite.color.a < 0.01f)
 			Active = false;
 	}
 }
