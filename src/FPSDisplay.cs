@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts frames over windows of about one second of level time. The static FPS exposes the last
+/// Counts frames over windows of about one second of game time. The static FPS exposes the last
 /// finished window to other scripts.
 /// </summary>
 public class FPSDisplay : MonoBehaviour
@@ -12,12 +12,12 @@ public class FPSDisplay : MonoBehaviour
     public static int FPS = 0;
     void Start()
     {
-        timeA = Time.timeSinceLevelLoad;
+        timeA = Time.time;
         DontDestroyOnLoad(this);
     }
     void Update()
     {
-        if (Time.timeSinceLevelLoad - timeA <= 1f)
+        if (Time.time - timeA <= 1f)
         {
             fps += 1;
         }
@@ -25,7 +25,7 @@ public class FPSDisplay : MonoBehaviour
         {
             // The +1 counts the frame that closes the window, which the branch above skips.
             lastFPS = fps + 1;
-            timeA = Time.timeSinceLevelLoad;
+            timeA = Time.time;
             fps = 0;
         }
         
