@@ -65,7 +65,7 @@ public class ProportinallyResizeToFitScreen : MonoBehaviour {
 			return ScreenRatio.r4_3;
 		if(ratio.ToString("N1")=="1.2")
 			return ScreenRatio.r5_4;
-		if(ratio.ToString("N1")=="1.7")
+		if(ratio.ToString("N1")=="1.8")
 			return ScreenRatio.r16_9;
 		if(ratio.ToString("N2")=="1.60")
 			return ScreenRatio.r16_10;
