@@ -46,7 +46,7 @@ public class UITDCheckbox : MonoBehaviour {
 		set
 		{
 			_isEnable = value;
-			collider.enabled = value;
+			collider.enabled = value && !_isChecked;
 			
 			if(value)
 			{
