@@ -17,8 +17,8 @@ public class UITDWarning : UITDParent
 
 		warning.Label = msg;
 
-		// Each Show queues another Hide, so a warning shown twice in quick succession is hidden by
-		// the first timer.
+		// A new Show drops the pending Hide, so each warning stays its full 3 s.
+		CancelInvoke("Hide");
 		Invoke("Hide", 3f);
 	}
 
