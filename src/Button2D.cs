@@ -27,7 +27,7 @@ public class Button2D : GameObject2D
 		if( Over != null ) Over(this);
 	}
 	
-	protected void OnMouseUp()
+	protected void OnMouseExit()
 	{
 		if( Out != null ) Out(this);
 	}
