@@ -217,13 +217,13 @@ public class GameObject2D : MonoBehaviour
 
     private void SetScale()
     {
-        float x = 0;
-        float y = 0;
+        float x = 1;
+        float y = 1;
 
         if (Camera2D.Instance == null) return;
 
         // Height and Width keep the aspect ratio by using one factor for both axes. FitToScreen
-        // stretches each axis on its own. None leaves both at 0.
+        // stretches each axis on its own. None leaves both at 1.
         if (constrain == ScreenConstraints.Height)
         {
             y = Camera2D.Instance.Screen2D.Height / defaultHeight;
@@ -261,6 +261,7 @@ public class GameObject2D : MonoBehaviour
     private void SetPosition()
     {
         Vector3 position = Vector3.zero;
+        if (Camera2D.Instance == null) return;
         // offsetPosition is a percentage of the screen converted to world units. With
         // Screen2D.Width 1000, pixelsPerUnit 100 and offsetPosition.x 10, the object sits 1 unit
         // right of the anchor.
