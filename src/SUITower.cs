@@ -80,10 +80,10 @@ public class SUITower : Button2D
     else
       return;
     
-    // HasEnoughResources already subtracts the cost when it returns true. With no cell selected,
-    // the cost has therefore already been spent before this return.
-    if (!HasEnoughResources()
-      || (DataStorage.Instance.SelectedCell == null))
+    // HasEnoughResources already subtracts the cost when it returns true, so the cell is checked
+    // first: with no cell selected nothing is spent.
+    if ((DataStorage.Instance.SelectedCell == null)
+      || !HasEnoughResources())
     {
       SoundStorage.Instance.PlayMobile("no_enoght_resources", this.gameObject);
       return;

@@ -84,6 +84,27 @@ public class TowerTests : GameTest
 		AssertNoErrors();
 	}
 
+	[Fact]
+	public void TowerPressedTwiceWithNoCellSelectedBuildsNothingAndTakesNothing()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		// The cell clicked, then the terrain while the bar still slides in: the bar stays, with no cell.
+		Host.Click(GameObject.Find("cell_91"));
+		Host.Frame();
+		Host.Click(GameObject.Find("terrain"));
+		Host.RunFrames(15);
+		Assert.Null(DataStorage.Instance.SelectedCell);
+		GameObject arrow = GameObject.Find("tower_Arrow");
+		Assert.True(Host.Click(arrow));
+		Host.Frame();
+		Assert.True(Host.Click(arrow));
+		Host.RunFrames(10);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Tower"));
+		Assert.Equal(new[] { 225, 525, 1050 }, Stock());
+		AssertNoErrors();
+	}
+
 	[Theory]
 	[InlineData(DataStorage.TowerType.Air, "Rocket", "Air")]
 	[InlineData(DataStorage.TowerType.Arrow, "Arrow", "Air,Ground")]
