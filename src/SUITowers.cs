@@ -40,9 +40,10 @@ public class SUITowers : SUI
 
   void HandleSelectionCell (TDCell cell)
   {
-    // The bar opens on a cell selection only when it is hidden and not moving, so repeated
-    // selections do not restart the tween.
-    if (cell != null && !isVisible && !inTransition)
+    // The bar opens on a cell selection when it is hidden or sliding away: isVisible settles only
+    // when a tween completes, so it equals inTransition then. Selections while the bar shows or
+    // slides in from hidden do not restart the tween.
+    if (cell != null && isVisible == inTransition)
     {
       for (int i = 0; i < towers.Length; ++i)
       {

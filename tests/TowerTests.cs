@@ -105,6 +105,26 @@ public class TowerTests : GameTest
 		AssertNoErrors();
 	}
 
+	[Fact]
+	public void ACellSelectedWhileTheBarSlidesAwayOpensItAgain()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		Host.Click(GameObject.Find("cell_91"));
+		Host.RunFrames(15);
+		Host.Click(GameObject.Find("terrain"));
+		Host.Frame();
+		Host.Click(GameObject.Find("cell_81"));
+		Host.RunFrames(15);
+		Assert.True(Root.towersRef.Active);
+		GameObject arrow = GameObject.Find("tower_Arrow");
+		Assert.True(Host.Click(arrow));
+		Host.Frame();
+		Assert.True(Host.Click(arrow));
+		Assert.Equal(GameObject.Find("cell_81").transform.position, DataStorage.Instance.SelectedTower.transform.position);
+		AssertNoErrors();
+	}
+
 	[Theory]
 	[InlineData(DataStorage.TowerType.Air, "Rocket", "Air")]
 	[InlineData(DataStorage.TowerType.Arrow, "Arrow", "Air,Ground")]
