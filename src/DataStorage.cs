@@ -131,7 +131,7 @@ public class DataStorage {
         {
             ResetSelection();
 
-            if (_selectedTower != null)
+            if (_selectedTower != null && _selectedTower != value)
                 _selectedTower.Select = false;
 
             if (value != null)

@@ -210,6 +210,13 @@ public class TowerTests : GameTest
 		Host.RunFrames(15);
 		SUITowerInfo info = Root.towerInfoRef;
 		Assert.True(info.Active);
+		// Clicked again, the selected tower hides its range; a third click shows it again.
+		Assert.True(tower.Select);
+		Host.Click(tower.gameObject);
+		Assert.False(tower.Select);
+		Host.Click(tower.gameObject);
+		Host.RunFrames(15);
+		Assert.True(tower.Select);
 		Assert.Equal(new[] { "225", "1", "8" }, new[] { info.txtRay.Text, info.txtRate.Text, info.txtDamage.Text });
 		Assert.Equal(new[] { "-128", "-320", "-640" }, new[] { info.txtUpgradeGold.Text, info.txtUpgradeRock.Text, info.txtUpgradeWood.Text });
 
