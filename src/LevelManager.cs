@@ -292,8 +292,8 @@ public class LevelManager : MonoBehaviour
 		// The short real delay lets the hide animation play before time almost stops.
 		yield return new WaitForSeconds(0.3f);
 		// A tiny non-zero scale keeps time-based code running without letting the game move
-		// visibly.
-		Time.timeScale = 0.000001f;
+		// visibly; a game resumed or reset meanwhile keeps its scale.
+		if(isPaused) Time.timeScale = 0.000001f;
 	}
 
 	/// <summary>

@@ -92,6 +92,27 @@ public class LevelFlowTests : GameTest
 	}
 
 	[Fact]
+	public void TheQuitCancelledAtOnceResumesTheGameAndConfirmedAtOnceLeavesIt()
+	{
+		StartStory(5);
+		Host.RunSeconds(1);
+		SUIRoot root = LevelManager.Instance.suiRootRef;
+		Assert.True(Host.Click(root.menuRef.btnQuit.gameObject));
+		Host.Frame();
+		Assert.True(Host.Click(root.msgBoxRef.quitRef.btnCancel.gameObject));
+		Host.RunSeconds(1);
+		Assert.False(LevelManager.Instance.isPaused);
+		Assert.Equal(1f, Time.timeScale);
+		// Confirmed at once, the quit still fades to the main menu.
+		Assert.True(Host.Click(root.menuRef.btnQuit.gameObject));
+		Host.Frame();
+		Assert.True(Host.Click(root.msgBoxRef.quitRef.btnOk.gameObject));
+		Host.RunSeconds(1.5f);
+		Assert.Equal("2_main_menu", Application.loadedLevelName);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void EscapePressedTwiceFadesToTheMainMenu()
 	{
 		StartStory(5);
