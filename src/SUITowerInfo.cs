@@ -70,16 +70,17 @@ public class SUITowerInfo : SUI
   }
 
   /// <summary>
-  /// A null tower hides the panel. A tower that is not enabled, for example one still building, is
-  /// stored but the panel is not shown.
+  /// A null tower, or one that is not enabled, for example one still building, is stored and hides
+  /// the panel with its buttons off, so no values of an earlier tower are charged or refunded.
   /// </summary>
   void HandleSelectionTower (TDTower tower)
   {
     cTower = tower;
 
-    if (tower == null)
+    if (tower == null || !tower.Enable)
     {
       HideWithMotion();
+      SetBtnsState(false);
     }
     if (tower != null && tower.Enable)
     {

@@ -242,6 +242,34 @@ public class TowerTests : GameTest
 	}
 
 	[Fact]
+	public void TheInfoPanelHidesWithItsButtonsOffWhenItsTowerIsUnselectedOrANewOneIsBuilt()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		TDTower tower = Build("cell_91", DataStorage.TowerType.Arrow);
+		Host.RunSeconds(7.5f);
+		SUITowerInfo info = Root.towerInfoRef;
+		// The terrain clicked clears the selection: sell, pressed as the panel slides away, refunds nothing.
+		Host.Click(tower.gameObject);
+		Host.RunFrames(15);
+		Host.Click(GameObject.Find("terrain"));
+		Host.Frame();
+		int[] stock = Stock();
+		Host.Click(info.btnDestroy.gameObject);
+		Assert.Equal(stock, Stock());
+		Host.RunFrames(15);
+		Assert.False(info.Active);
+		// A tower built while the panel shows the first one: the panel hides.
+		Host.Click(tower.gameObject);
+		Host.RunFrames(15);
+		Assert.True(info.Active);
+		Build("cell_81", DataStorage.TowerType.Arrow);
+		Host.RunFrames(15);
+		Assert.False(info.Active);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void TownBuildingsYieldOverTheirDelayAndTheWorkshopUpgradesThemForResources()
 	{
 		StartStory(5);
