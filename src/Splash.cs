@@ -21,6 +21,7 @@ public class Splash : TDAmmo {
 						HitTarget();
 				}			
 			}else{
+				poolAmmo.Add (transform);
 				isVisible = false;
 			}
 		}

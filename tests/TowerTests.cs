@@ -175,6 +175,20 @@ public class TowerTests : GameTest
 	}
 
 	[Fact]
+	public void ASplashWhoseTargetDiesInFlightGoesBackToThePool()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		Build("cell_91", DataStorage.TowerType.Water);
+		RunUntil(() => GameObject.Find("splash(Clone)") != null, 60, 0.05f);
+		Splash splash = GameObject.Find("splash(Clone)").GetComponent<Splash>();
+		splash.target.Hit((int)splash.target.life + 1);
+		Host.Frame();
+		Assert.Same(LevelManager.Instance.poolAmmoRef.transform.FindChild("Water"), splash.transform.parent);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void BombDamagesEveryCreepInItsRange()
 	{
 		StartStory(5);
