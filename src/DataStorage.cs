@@ -281,7 +281,7 @@ public class DataStorage {
 
     public float IncreaseSkillFormula(int _count, int _defaultValue)
     {
-        return _defaultValue + Mathf.Pow(_count, _count / 200);
+        return _defaultValue + Mathf.Pow(_count, _count / 200f);
     }
 
     public float IncreaseLifeCreep()
