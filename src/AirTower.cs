@@ -50,7 +50,7 @@ public class AirTower : TDTower {
 	#endregion HANDLE DESTROY TOWER
 	
 	private void Shoot(TDCreep _creep, Rocket _rocket){
-		GameObject clipGO = poolSoundEff.NewSoundGO(_rocket.transform.position);
+		GameObject clipGO = poolSoundEff.NewSoundGO(headTriggerPoint.position);
 		SoundStorage.Instance.PlayMobile("shoot_rocket", clipGO, SoundStorage.SoundType.Effect, false);
 		// The rocket is placed and set up before SetActive so it starts from the muzzle with its
 		// target already set.

@@ -50,7 +50,7 @@ public class ArrowTower : TDTower {
 		// Unlike the other towers, the arrow is activated before it is placed and given its
 		// target.
 		_arrow.gameObject.SetActive(true);
-		GameObject clipGO = poolSoundEff.NewSoundGO(_arrow.transform.position);
+		GameObject clipGO = poolSoundEff.NewSoundGO(headTriggerPoint.position);
 		SoundStorage.Instance.PlayMobile("shoot_arrow", clipGO, SoundStorage.SoundType.Effect, false);
 		_arrow.transform.position = headTriggerPoint.position;
 		_arrow.transform.rotation = headTriggerPoint.rotation;

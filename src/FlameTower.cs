@@ -52,7 +52,7 @@ public class FlameTower : TDTower {
 	#endregion HANDLE DESTROY TOWER
 	
 	private void Shoot(TDCreep _creep, FireBall _fireBall){
-		GameObject clipGO = poolSoundEff.NewSoundGO(_fireBall.transform.position);
+		GameObject clipGO = poolSoundEff.NewSoundGO(headTriggerPoint.position);
 		SoundStorage.Instance.PlayMobile("shoot_fire", clipGO, SoundStorage.SoundType.Effect, false);
 		_fireBall.transform.position = headTriggerPoint.position;
 		_fireBall.transform.rotation = headTriggerPoint.rotation;

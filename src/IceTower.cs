@@ -54,7 +54,7 @@ public class IceTower : TDTower {
 	
 	#region HANDLE DESTROY TOWER
 	private void HandleTowerDestroy(TDTower tower){
-		if(effect != null) Destroy(effect);
+		if(effect != null) Destroy(effect.gameObject);
 		AttackEnemy -= HandleAttackEnemy;
 		TowerDestroy -= HandleTowerDestroy;
 	}

@@ -135,6 +135,7 @@ public class SUITowerNeedsInfo : SUI
   
   void OnDestroy()
   {
+    rootRef.towersRef.HideTowers -= HandleHideTowers;
     foreach (SUITower tower in rootRef.towersRef.towers)
     {
       tower.SelectedTowerSUI -= HandleSelectedTowerSUI;

@@ -487,6 +487,7 @@ public class SUITutorial : SUI
 			LevelManager.Instance.wavesRef.DestroyedWave -= HandleDestroyedWave;
 			DataStorage.Instance.SelectionCell -= HandleSelectionCell;
 			DataStorage.Instance.SelectionTower -= HandleSelectionTower1;
+			DataStorage.Instance.SelectionTower -= HandleSelectionTower2;
 			DataStorage.Instance.ResourcesChanged -= HandleResourcesChanged;
 		}
 		catch{}

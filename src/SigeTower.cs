@@ -35,7 +35,7 @@ public class SigeTower : TDTower {
 	}
 	
 	void Shoot(TDCreep _creep, Bomb _bomb) {
-		GameObject soundEff = poolSoundEff.NewSoundGO(_bomb.transform.position);
+		GameObject soundEff = poolSoundEff.NewSoundGO(headTriggerPoint.position);
 		
 		SoundStorage.Instance.PlayMobile("shoot_bomb",soundEff,SoundStorage.SoundType.Effect,false);
 		_bomb.transform.position = headTriggerPoint.position;

@@ -55,6 +55,7 @@ public class TDAmmo : MonoBehaviour {
 	
 	void OnEnable(){
 		isVisible = true;
+		isHitting = false;
 	}
 	
 	/*

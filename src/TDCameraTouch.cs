@@ -132,6 +132,9 @@ public class TDCameraTouch : TDCamera {
 			
 			if(Input.GetTouch(0).phase == TouchPhase.Began){
 				cPos3 		= Input.GetTouch(0).position;					
+				// A new drag forgets the last one's deltas, so its first Moved frame moves nothing.
+				deltaPosX 	= 0;
+				deltaPosY 	= 0;
 			}
 			else if(Input.GetTouch(0).phase == TouchPhase.Moved) {	
 				if(Input.GetTouch(0).deltaPosition != Vector2.zero){

@@ -34,7 +34,7 @@ public class WaterTower : TDTower {
 	}
 	
 	void Shoot(TDCreep _creep, Splash _splash) {
-		GameObject soundEff = poolSoundEff.NewSoundGO(_splash.transform.position);
+		GameObject soundEff = poolSoundEff.NewSoundGO(headTriggerPoint.position);
 		
 		SoundStorage.Instance.PlayMobile("shoot_water",soundEff,SoundStorage.SoundType.Effect,false);
 		_splash.transform.position = headTriggerPoint.position;
