@@ -84,6 +84,47 @@ public class TowerTests : GameTest
 		AssertNoErrors();
 	}
 
+	[Fact]
+	public void TowerPressedTwiceWithNoCellSelectedBuildsNothingAndTakesNothing()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		// The cell clicked, then the terrain while the bar still slides in: the bar stays, with no cell.
+		Host.Click(GameObject.Find("cell_91"));
+		Host.Frame();
+		Host.Click(GameObject.Find("terrain"));
+		Host.RunFrames(15);
+		Assert.Null(DataStorage.Instance.SelectedCell);
+		GameObject arrow = GameObject.Find("tower_Arrow");
+		Assert.True(Host.Click(arrow));
+		Host.Frame();
+		Assert.True(Host.Click(arrow));
+		Host.RunFrames(10);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Tower"));
+		Assert.Equal(new[] { 225, 525, 1050 }, Stock());
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void ACellSelectedWhileTheBarSlidesAwayOpensItAgain()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		Host.Click(GameObject.Find("cell_91"));
+		Host.RunFrames(15);
+		Host.Click(GameObject.Find("terrain"));
+		Host.Frame();
+		Host.Click(GameObject.Find("cell_81"));
+		Host.RunFrames(15);
+		Assert.True(Root.towersRef.Active);
+		GameObject arrow = GameObject.Find("tower_Arrow");
+		Assert.True(Host.Click(arrow));
+		Host.Frame();
+		Assert.True(Host.Click(arrow));
+		Assert.Equal(GameObject.Find("cell_81").transform.position, DataStorage.Instance.SelectedTower.transform.position);
+		AssertNoErrors();
+	}
+
 	[Theory]
 	[InlineData(DataStorage.TowerType.Air, "Rocket", "Air")]
 	[InlineData(DataStorage.TowerType.Arrow, "Arrow", "Air,Ground")]
@@ -134,6 +175,20 @@ public class TowerTests : GameTest
 	}
 
 	[Fact]
+	public void ASplashWhoseTargetDiesInFlightGoesBackToThePool()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		Build("cell_91", DataStorage.TowerType.Water);
+		RunUntil(() => GameObject.Find("splash(Clone)") != null, 60, 0.05f);
+		Splash splash = GameObject.Find("splash(Clone)").GetComponent<Splash>();
+		splash.target.Hit((int)splash.target.life + 1);
+		Host.Frame();
+		Assert.Same(LevelManager.Instance.poolAmmoRef.transform.FindChild("Water"), splash.transform.parent);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void BombDamagesEveryCreepInItsRange()
 	{
 		StartStory(5);
@@ -169,6 +224,13 @@ public class TowerTests : GameTest
 		Host.RunFrames(15);
 		SUITowerInfo info = Root.towerInfoRef;
 		Assert.True(info.Active);
+		// Clicked again, the selected tower hides its range; a third click shows it again.
+		Assert.True(tower.Select);
+		Host.Click(tower.gameObject);
+		Assert.False(tower.Select);
+		Host.Click(tower.gameObject);
+		Host.RunFrames(15);
+		Assert.True(tower.Select);
 		Assert.Equal(new[] { "225", "1", "8" }, new[] { info.txtRay.Text, info.txtRate.Text, info.txtDamage.Text });
 		Assert.Equal(new[] { "-128", "-320", "-640" }, new[] { info.txtUpgradeGold.Text, info.txtUpgradeRock.Text, info.txtUpgradeWood.Text });
 
@@ -189,6 +251,34 @@ public class TowerTests : GameTest
 		Host.RunSeconds(7.5f);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Tower"));
 		Assert.True(GameObject.Find("cell_91").GetComponent<TDCell>().IsEmpty);
+		Assert.False(info.Active);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void TheInfoPanelHidesWithItsButtonsOffWhenItsTowerIsUnselectedOrANewOneIsBuilt()
+	{
+		StartStory(5);
+		Host.RunFrames(10);
+		TDTower tower = Build("cell_91", DataStorage.TowerType.Arrow);
+		Host.RunSeconds(7.5f);
+		SUITowerInfo info = Root.towerInfoRef;
+		// The terrain clicked clears the selection: sell, pressed as the panel slides away, refunds nothing.
+		Host.Click(tower.gameObject);
+		Host.RunFrames(15);
+		Host.Click(GameObject.Find("terrain"));
+		Host.Frame();
+		int[] stock = Stock();
+		Host.Click(info.btnDestroy.gameObject);
+		Assert.Equal(stock, Stock());
+		Host.RunFrames(15);
+		Assert.False(info.Active);
+		// A tower built while the panel shows the first one: the panel hides.
+		Host.Click(tower.gameObject);
+		Host.RunFrames(15);
+		Assert.True(info.Active);
+		Build("cell_81", DataStorage.TowerType.Arrow);
+		Host.RunFrames(15);
 		Assert.False(info.Active);
 		AssertNoErrors();
 	}
