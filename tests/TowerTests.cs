@@ -13,12 +13,18 @@ public class TowerTests : GameTest
 	{
 		Host.Click(GameObject.Find(cell));
 		Host.RunFrames(15);
-		GameObject button = GameObject.Find("tower_" + type);
-		Host.Click(button);
-		Host.Frame();
-		Host.Click(button);
+		PressTwice(type);
 		Host.RunFrames(10);
 		return DataStorage.Instance.SelectedTower;
+	}
+
+	/// <summary>The tower button pressed twice: the first press shows the costs, the second builds.</summary>
+	static void PressTwice(DataStorage.TowerType type)
+	{
+		GameObject button = GameObject.Find("tower_" + type);
+		Assert.True(Host.Click(button));
+		Host.Frame();
+		Assert.True(Host.Click(button));
 	}
 
 	static int[] Stock()
@@ -95,10 +101,7 @@ public class TowerTests : GameTest
 		Host.Click(GameObject.Find("terrain"));
 		Host.RunFrames(15);
 		Assert.Null(DataStorage.Instance.SelectedCell);
-		GameObject arrow = GameObject.Find("tower_Arrow");
-		Assert.True(Host.Click(arrow));
-		Host.Frame();
-		Assert.True(Host.Click(arrow));
+		PressTwice(DataStorage.TowerType.Arrow);
 		Host.RunFrames(10);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Tower"));
 		Assert.Equal(new[] { 225, 525, 1050 }, Stock());
@@ -117,10 +120,7 @@ public class TowerTests : GameTest
 		Host.Click(GameObject.Find("cell_81"));
 		Host.RunFrames(15);
 		Assert.True(Root.towersRef.Active);
-		GameObject arrow = GameObject.Find("tower_Arrow");
-		Assert.True(Host.Click(arrow));
-		Host.Frame();
-		Assert.True(Host.Click(arrow));
+		PressTwice(DataStorage.TowerType.Arrow);
 		Assert.Equal(GameObject.Find("cell_81").transform.position, DataStorage.Instance.SelectedTower.transform.position);
 		AssertNoErrors();
 	}
