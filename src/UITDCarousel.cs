@@ -29,7 +29,7 @@ public class UITDCarousel : UITDSlide {
 				distanceMin = itemDist;
 				highlightedSeason = item.GetComponent<UITDSeason>();
 			}
-			item.transform.localScale = (item.InitSize) * Mathf.Abs(1 - (float)itemDist / longestDistance);
+			item.transform.localScale = (item.InitSize) * Mathf.Abs(1 - itemDist / longestDistance);
 		}
 	}
 	
@@ -109,7 +109,7 @@ public class UITDCarousel : UITDSlide {
 			}
 			// Items shrink with distance from centre; at longestDistance the scale is zero, and
 			// beyond it grows again through the Abs.
-			item.transform.localScale = (item.InitSize) * Mathf.Abs(1 - (float)itemDist / longestDistance);
+			item.transform.localScale = (item.InitSize) * Mathf.Abs(1 - itemDist / longestDistance);
 		}
 
 		if(LevelChanged != null)
