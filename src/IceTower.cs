@@ -24,12 +24,12 @@ public class IceTower : TDTower {
 		name = "Tower_" + tower.type.ToString() + "_" + ID;
 		AttackEnemy += HandleAttackEnemy;
 		TowerDestroy += HandleTowerDestroy;
-		TowerFinishConstruction += HandleHandleTowerFinishConstruction;
+		TowerFinishConstruction += HandleTowerFinishConstruction;
 		base.Start();
 	}
 	
 	#region PRIVATE METHODS
-	private void HandleHandleTowerFinishConstruction (TDTower tower) {
+	private void HandleTowerFinishConstruction (TDTower tower) {
 		// The effect is created only after construction ends, centred on the cell half a unit in
 		// and 1.6 units up.
 		effect = Instantiate(attackEffPrefab, transform.position + new Vector3(0.5f, heightOffset, 0.5f), Quaternion.identity) as ParticleSystem;

@@ -216,7 +216,7 @@ public class LevelManager : MonoBehaviour
 		DataStorage.Instance.Advancing();
 	}
 
-	private void HandleFadeScreen1 ()
+	private void HandleFadeToMainMenu ()
 	{
 		DataStorage.Instance.LoadScene ("2_main_menu");
 	}
@@ -231,7 +231,7 @@ public class LevelManager : MonoBehaviour
 				oneTime = true;
 
 				FadeScreen.Instance.FadeIn();
-				FadeScreen.Instance.FadeComplete += HandleFadeScreen1;
+				FadeScreen.Instance.FadeComplete += HandleFadeToMainMenu;
 			}
 		}
 	}
@@ -257,7 +257,7 @@ public class LevelManager : MonoBehaviour
 		// Unsubscribing a handler that was never added does nothing, so both can always be removed
 		// here.
 		FadeScreen.Instance.FadeComplete -= HandleFadeScreen;
-		FadeScreen.Instance.FadeComplete -= HandleFadeScreen1;
+		FadeScreen.Instance.FadeComplete -= HandleFadeToMainMenu;
 	}
 
 	/// <summary>

@@ -14,20 +14,20 @@ public class PrefabsManager : MonoBehaviour
 
     public void Init()
     {
-        string name = string.Empty;
+        string platformName = string.Empty;
         if(Application.loadedLevelName.Contains("story"))
         {
             // Story platforms come from season plus level; survival uses the last character of the
             // scene name plus a random 0 to 4.
-            name = "platform_" + DataManager.Instance.Season + DataManager.Instance.Level;
+            platformName = "platform_" + DataManager.Instance.Season + DataManager.Instance.Level;
         }
         else
         {
-            name = "platform_" + Application.loadedLevelName.Substring(Application.loadedLevelName.Length - 1, 1) + 
+            platformName = "platform_" + Application.loadedLevelName.Substring(Application.loadedLevelName.Length - 1, 1) + 
                     Random.Range(0, 5);
         }
 
-        Debug.Log("Platform name: " + name);
+        Debug.Log("Platform name: " + platformName);
 
         if (GameObject.Find("TD_Level") == null)
         {
@@ -38,7 +38,7 @@ public class PrefabsManager : MonoBehaviour
         }
 
         Transform levelTransform = GameObject.Find("TD_Level").transform;
-        Transform level = Instantiate(Resources.Load(name, typeof(Transform))) as Transform;
+        Transform level = Instantiate(Resources.Load(platformName, typeof(Transform))) as Transform;
         level.parent = levelTransform;
 
         level.gameObject.SetActive(true);

@@ -21,7 +21,7 @@ public class TDBuilding : MonoBehaviour {
 	private int _upgradeLevel;
 	private float cAmount;
 	private bool isGenerating;
-	private bool tempBool;
+	private bool pendingAdd;
 
 	public float cTime {get; set;}
 	public bool Visible {
@@ -100,10 +100,10 @@ public class TDBuilding : MonoBehaviour {
 			}
 			
 			sResourceIcon.transform.localPosition = Vector3.Lerp(sResourceIcon.transform.localPosition,new Vector3(sResourceIcon.transform.localPosition.x, 10f, sResourceIcon.transform.localPosition.z),0.15f);
-			// tempBool, set in Upgrade, lets the amount gathered before the upgrade be added only
+			// pendingAdd, set in Upgrade, lets the amount gathered before the upgrade be added only
 			// once.
-			if(Mathf.RoundToInt(sResourceIcon.transform.localPosition.y) == 10 && tempBool) {
-				tempBool = false;
+			if(Mathf.RoundToInt(sResourceIcon.transform.localPosition.y) == 10 && pendingAdd) {
+				pendingAdd = false;
 				Add();
 				Reset();
 			}
@@ -172,7 +172,7 @@ public class TDBuilding : MonoBehaviour {
 		_upgradeLevel++;
 		// The yield the workshop offered (amountOfResourceUpgrade) becomes the building's own.
 		building.amountOfResource = building.amountOfResourceUpgrade;
-		tempBool = true;
+		pendingAdd = true;
 		IsUpgrading = true;
 	}
 	

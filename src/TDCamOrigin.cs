@@ -110,16 +110,14 @@ public class TDCamOrigin : MonoBehaviour {
 
         // Looks ten units ahead in the pan direction, in world space, to test the bounds before
         // moving.
-        Vector3 direction = this.transform.TransformPoint(dir * 10f);
-        Vector2 temp = new Vector2(direction.x, direction.z);
+        Vector3 lookAheadPoint = this.transform.TransformPoint(dir * 10f);
+        Vector2 lookAheadXZ = new Vector2(lookAheadPoint.x, lookAheadPoint.z);
 
-        Debug.DrawLine(transform.position, direction);
-
-        Rect a = new Rect(rangePlatform.x, rangePlatform.y, rangePlatform.width, rangePlatform.height);
+        Debug.DrawLine(transform.position, lookAheadPoint);
 
         // Moves only while that look-ahead point stays inside rangePlatform, so the marker halts
         // about ten units short of an edge.
-        if (a.Contains(temp))
+        if (rangePlatform.Contains(lookAheadXZ))
             transform.Translate(dir * Time.deltaTime * slidingSpeed);
         else
             dir = Vector3.zero;

@@ -124,14 +124,14 @@ public class TDCameraTouch : TDCamera {
 				return;
 			}
 			
-			// tempPos3 stays zero until one Moved frame finishes, so the deltas refresh only from
+			// lastMovedPos stays zero until one Moved frame finishes, so the deltas refresh only from
 			// the second Moved frame of a drag.
 			if(Input.GetTouch(0).phase != TouchPhase.Moved){
-				tempPos3 	= Vector3.zero;
+				lastMovedPos 	= Vector3.zero;
 			}
 			
 			if(Input.GetTouch(0).phase == TouchPhase.Began){
-				cPos3 		= Input.GetTouch(0).position;					
+				dragStartPos 		= Input.GetTouch(0).position;					
 				// A new drag forgets the last one's deltas, so its first Moved frame moves nothing.
 				deltaPosX 	= 0;
 				deltaPosY 	= 0;
@@ -139,35 +139,35 @@ public class TDCameraTouch : TDCamera {
 			else if(Input.GetTouch(0).phase == TouchPhase.Moved) {	
 				if(Input.GetTouch(0).deltaPosition != Vector2.zero){
 				
-					if(tempPos3 != Vector3.zero){
+					if(lastMovedPos != Vector3.zero){
 					    deltaPosX 	= Input.GetTouch(0).deltaPosition.x;
 			            deltaPosY 	= Input.GetTouch(0).deltaPosition.y;
 					}
 
 					// Lerp clamps dragDelay 2 to 1, so each step is delta times 0.05: a 20-pixel
 					// horizontal drag moves z by -1.
-					if(cPos3.x<Input.mousePosition.x)
+					if(dragStartPos.x<Input.mousePosition.x)
 	                {
 	                    transform.position = Vector3.Lerp (transform.localPosition, 
 	     				transform.localPosition + new Vector3 (0, 0, -1 * deltaPosX * dragSpeed), dragDelay);
 	                }
-	                else if(cPos3.x>Input.mousePosition.x)
+	                else if(dragStartPos.x>Input.mousePosition.x)
 	                {
 	                    transform.position = Vector3.Lerp (transform.localPosition, 
 	     				transform.localPosition + new Vector3 (0, 0, -1 * deltaPosX * dragSpeed), dragDelay);
 	                }
-	                if(cPos3.y<Input.mousePosition.y)
+	                if(dragStartPos.y<Input.mousePosition.y)
 	                {
 	                    transform.position = Vector3.Lerp (transform.localPosition, 
 						transform.localPosition + new Vector3 (1 * deltaPosY * dragSpeed, 0, 0), dragDelay);
 	                }
-	                else if(cPos3.y>Input.mousePosition.y)
+	                else if(dragStartPos.y>Input.mousePosition.y)
 	                {
 	                    transform.position = Vector3.Lerp (transform.localPosition, 
 						transform.localPosition + new Vector3 (1 * deltaPosY * dragSpeed, 0, 0), dragDelay);
 	                }
 	                
-	                tempPos3 = Input.GetTouch(0).position;
+	                lastMovedPos = Input.GetTouch(0).position;
 			        // LIMIT_UP is the least x and LIMIT_DOWN the greatest; the z bounds are read
 			        // from the world position but written to the local one.
 			        if(transform.localPosition.x <= LIMIT_UP){
@@ -185,13 +185,13 @@ public class TDCameraTouch : TDCamera {
 				}
 			}
 			
-			vectTemp = Input.GetTouch(0).deltaPosition;
+			lastTouchDelta = Input.GetTouch(0).deltaPosition;
 		}
 	}
 	float dragSpeed = 0.05f;
     float dragDelay = 2;
-    Vector3 cPos3 = Vector3.zero;
-    Vector3 tempPos3 = Vector3.zero;
+    Vector3 dragStartPos = Vector3.zero;
+    Vector3 lastMovedPos = Vector3.zero;
     private float LIMIT_UP = 24;				//ограничения по перемещению по X
     private float LIMIT_DOWN = 15;
     private float LIMIT_LEFT = 10;				//ограничения по перемещению по Z
@@ -199,5 +199,5 @@ public class TDCameraTouch : TDCamera {
     private float LIMIT_ZOOM_UP = 22.5f;		//ограничения приближения камеры по Y
     private float LIMIT_ZOOM_DOWN = 5f;			//ограничения отдаления камеры по Y
 		
-	Vector2 vectTemp = Vector2.zero;
+	Vector2 lastTouchDelta = Vector2.zero;
 }

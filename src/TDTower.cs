@@ -243,13 +243,13 @@ public class TDTower : MonoBehaviour {
 		TDCreep creep = null;
 		// Keeps the lowest ID among creeps whose attack type matches the tower's, or any creep if
 		// the tower attacks Both; with none matching it stays null.
-		int maxID = int.MaxValue;
+		int lowestID = int.MaxValue;
 		allCreeps = colliderCreeps;
 		foreach (Collider col in colliderCreeps) {
 			TDCreep tempCreep = col.GetComponent<TDCreep>();
-			if(tempCreep.ID < (int) maxID && (tower.skill.attack == tempCreep.creep.attack || tower.skill.attack == DataStorage.AttackType.Both)) {
+			if(tempCreep.ID < lowestID && (tower.skill.attack == tempCreep.creep.attack || tower.skill.attack == DataStorage.AttackType.Both)) {
 				creep = tempCreep;
-				maxID = (int) tempCreep.ID;
+				lowestID = tempCreep.ID;
 			}
 		}		
 		

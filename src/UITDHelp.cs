@@ -44,19 +44,19 @@ public class UITDHelp : UITDParent
 
 
 
-        string[] s = { Messages.Instance.info_SEASONS, Messages.Instance.info_LEVELS, Messages.Instance.info_VOLUME, Messages.Instance.info_QUALITY,
+        string[] infoTexts = { Messages.Instance.info_SEASONS, Messages.Instance.info_LEVELS, Messages.Instance.info_VOLUME, Messages.Instance.info_QUALITY,
 
             Messages.Instance.info_ARROW_TOWER, Messages.Instance.info_SIGE_TOWER, Messages.Instance.info_WATER_TOWER, Messages.Instance.info_ICE_TOWER, Messages.Instance.info_FLAME_TOWER, Messages.Instance.info_AIR_TOWER
         };
         
-        // The count is fixed at 10 to match the ten strings in s; slide.infoBtns needs at least
+        // The count is fixed at 10 to match the ten strings in infoTexts; slide.infoBtns needs at least
         // ten entries.
         for (int i = 0; i < 10; i++)
         {
             Label2D label = slide.infoBtns[i].gameObject.transform.FindChild("txt").GetComponent<Label2D>();
             // Caps each info text at 30 characters per line before the text is assigned.
             label.LengthMax = 30;
-            label.Text = s[i];
+            label.Text = infoTexts[i];
         }
 
     }

@@ -77,35 +77,34 @@ public class UITDLevels : UITDParent
         int MaxIndex = Mathf.RoundToInt((DataManager.Instance.TopBastion - 1) / 5);
         int LevelIndex = (DataManager.Instance.TopBastion - 1) % 5;
 
-        int i = season.Index;
-        int j = LevelIndex;
+        int seasonIndex = season.Index;
 
-        // Seasons before the reached one have all five levels open, labelled i*5+a+1, so season 1
+        // Seasons before the reached one have all five levels open, labelled seasonIndex*5+a+1, so season 1
         // shows 6 to 10.
-        if (i < MaxIndex)
+        if (seasonIndex < MaxIndex)
         {
             for (int a = 0; a < 5; a++)
             {
                 lockedBtns[a].Active = false;
                 unlockedBtns[a].Active = true;
-                unlockedBtns[a].Label = (i * 5 + a + 1).ToString();
+                unlockedBtns[a].Label = (seasonIndex * 5 + a + 1).ToString();
                 // Skips the shake while the button already has an iTween running, so tweens do not
                 // stack.
                 if (unlockedBtns[a].GetComponent<iTween>() == null)
                     iTween.ShakePosition(unlockedBtns[a].gameObject, iTween.Hash("amount", new Vector3(0.01f, 0.01f, 0f), "time", 0.5f));
             }
         }
-        else if (i == MaxIndex)
+        else if (seasonIndex == MaxIndex)
         {
             for (int a = 0; a < 5; a++)
             {
                 // In the reached season only slots up to LevelIndex are open; with TopBastion 7,
                 // slots 0 and 1 open (levels 6 and 7).
-                if (a <= j)
+                if (a <= LevelIndex)
                 {
                     lockedBtns[a].Active = false;
                     unlockedBtns[a].Active = true;
-                    unlockedBtns[a].Label = (i * 5 + a + 1).ToString();
+                    unlockedBtns[a].Label = (seasonIndex * 5 + a + 1).ToString();
                     if (unlockedBtns[a].GetComponent<iTween>() == null)
                         iTween.ShakePosition(unlockedBtns[a].gameObject, iTween.Hash("amount", new Vector3(0.01f, 0.01f, 0f), "time", 0.5f));
                 }

@@ -49,16 +49,16 @@ public class UITDSlide : UITDParent
 	{
 		yield return new WaitForSeconds(0.1f);
 		
-		float longest = 0f;
+		float itemDist = 0f;
 		transform.localPosition = Vector3.zero;
 
 		foreach(UITDItem item in infoBtns)
 		{
-			longest = Mathf.Abs(Screen.width / 2 - (item.transform.localPosition.x + transform.localPosition.x) );
+			itemDist = Mathf.Abs(Screen.width / 2 - (item.transform.localPosition.x + transform.localPosition.x) );
 			
-			if(longestDistance < longest)
+			if(longestDistance < itemDist)
 			{
-				longestDistance = longest;
+				longestDistance = itemDist;
 			}
 			
 			item.Active = true;
