@@ -98,11 +98,11 @@ public class UITDRootCheckbox : MonoBehaviour
         if (type == GroupType.Music)
         {
             // Box ID maps to volume in steps of 0.2, so box 3 stores 0.6.
-            DataManager.Instance.VolumeMobile = 0.2f * (float)_checkbox.ID;
+            DataManager.Instance.VolumeMobile = itemVal * _checkbox.ID;
         }
         else if (type == GroupType.Effect)
         {
-            DataManager.Instance.VolumeMobile = 0.2f * (float)_checkbox.ID;
+            DataManager.Instance.VolumeMobile = itemVal * _checkbox.ID;
         }
         else if (type == GroupType.Quality)
         {
