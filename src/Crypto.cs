@@ -21,14 +21,11 @@ public class Crypto
         byte[] data;
         data = Encoding.UTF8.GetBytes(toHash);
         data = crypto.ComputeHash(data);
-        string ret = null;
         StringBuilder sb = new StringBuilder();
         foreach (byte b in data) {
             sb.Append(b.ToString("x2").ToLower());
         }
-        ret = sb.ToString();
-
-        return ret;
+        return sb.ToString();
     } 
     /// <summary>
     /// Keyed HMAC-SHA512 with key and message both UTF-8 encoded. The result is 128 uppercase hex

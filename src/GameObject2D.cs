@@ -147,7 +147,7 @@ public class GameObject2D : MonoBehaviour
             // Scale is the target pixel width over itemWidth, so 500 over 1000 gives 0.5.
             // itemWidth must already hold the pixel width, and the getter keeps returning
             // itemWidth. Z scale is reset to 1.
-            transform.localScale = new Vector3((float)value / itemWidth, transform.localScale.y, 1);
+            transform.localScale = new Vector3(value / itemWidth, transform.localScale.y, 1);
         }
     }
     public float Height
@@ -155,7 +155,7 @@ public class GameObject2D : MonoBehaviour
         get { return itemHeight; }
         set
         {
-            transform.localScale = new Vector3(transform.localScale.x, (float)value / itemHeight, 1);
+            transform.localScale = new Vector3(transform.localScale.x, value / itemHeight, 1);
         }
     }
 

@@ -265,9 +265,7 @@ public class LevelManager : MonoBehaviour
 	/// </summary>
 	public void StopTowersToShoot()
 	{
-		GameObject[] go = GameObject.FindGameObjectsWithTag("Tower");
-		
-		foreach (GameObject g in go)
+		foreach (GameObject g in GameObject.FindGameObjectsWithTag("Tower"))
 		{
 			g.GetComponent<TDTower>().Stop();
 		}

@@ -179,9 +179,8 @@ public class Messages : MonoBehaviour {
         xmlFileName = DataManager.Instance.SelectedLanguage.ToString() + "_TD";
 
         //MESSAGES
-        List<string> _strs = new List<string>();
         // Each section reads and parses the whole file again, so one Init performs 14 parses.
-        _strs = HandlingXML.ReadFromResources(xmlFileName, msgPath);
+        List<string> _strs = HandlingXML.ReadFromResources(xmlFileName, msgPath);
         GetMessages(_strs);
         // The getters have already copied the strings out, so clearing the list leaves the fields
         // intact.

@@ -25,7 +25,7 @@ public class ObjectPool : MonoBehaviour {
     /// pool makes GetChild(0) throw.
     /// </summary>
     public Transform New() {
-        Transform _ret = transform.GetChild(0).transform;
+        Transform _ret = transform.GetChild(0);
         _ret.parent = null;
 
         return _ret;

@@ -96,12 +96,12 @@ public class SUITowers : SUI
           if (types.Length % 2 == 0)
           {
             towers[i].transform.localPosition 
-              = new Vector3((-3.6f * (float)types.Length / 2f + 1.8f) + 3.6f * k, towers[i].transform.localPosition.y, 0);
+              = new Vector3((-3.6f * types.Length / 2f + 1.8f) + 3.6f * k, towers[i].transform.localPosition.y, 0);
           }
           else
           {
             towers[i].transform.localPosition 
-              = new Vector3((-3.6f * (float)Mathf.RoundToInt((float)(types.Length / 2))) + 3.6f * k, towers[i].transform.localPosition.y, 0);
+              = new Vector3((-3.6f * (types.Length / 2)) + 3.6f * k, towers[i].transform.localPosition.y, 0);
           }
         }
       }

@@ -55,7 +55,7 @@ public class SUITutorial : SUI
 	{
 		if(GameObject.FindWithTag("Arrow") != null)
 		{
-			arrow = GameObject.FindWithTag("Arrow").gameObject;
+			arrow = GameObject.FindWithTag("Arrow");
 			arrow.SetActive(false);
 		}
 		// A zero-second wait still defers the rest to the next frame.
@@ -470,7 +470,7 @@ public class SUITutorial : SUI
 	{
 		if(GameObject.FindWithTag("Arrow") != null)
 		{
-			arrow = GameObject.FindWithTag("Arrow").gameObject;
+			arrow = GameObject.FindWithTag("Arrow");
 			arrow.SetActive(false);
 		}
 	}

@@ -385,9 +385,7 @@ public class SaveFile
                 throw new System.Exception("Wrong flag type");
             }
 
-            Vector3 returnV = new Vector3(returnF.x, returnF.y, returnF.z);
-
-            return returnV;
+            return new Vector3(returnF.x, returnF.y, returnF.z);
         }
     }
 
@@ -668,8 +666,7 @@ public class SaveFile
                     output += "\n\t\tFlag type: string, value: " + flag.text;
                     break;
                 case FlagType.vector:
-                    Vector3 vector = new Vector3(flag.x, flag.y, flag.z);
-                    output += "\n\t\tFlag type: Vector3, value: " + vector.ToString();
+                    output += "\n\t\tFlag type: Vector3, value: " + new Vector3(flag.x, flag.y, flag.z).ToString();
                     break;
                 case FlagType.integer:
                     output += "\n\t\tFlag type: integer, value: " + flag.intVal.ToString();

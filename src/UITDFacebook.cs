@@ -72,10 +72,9 @@ public class UITDFacebook : UITDParent {
 	// ---------------------------------
 	void PostOnFB()
 	{
-		string link = DataStorage.Instance.linkGooglePlay;
 		FB.Feed(
             toId: string.Empty,
-            link: link,
+            link: DataStorage.Instance.linkGooglePlay,
             picture: "http://cdn.example/3dGames/lumnia/fb_share_imgs/main.png",
             linkName: Messages.Instance.social_TITLE,
             linkDescription: Messages.Instance.social_DESCRIPTION_MAIN,

@@ -64,7 +64,7 @@ public class UITDSettings : UITDParent
 		// Stored volume is half the button index: 0, 0.5 and 1 map to buttons 0, 1 and 2.
 		SetVolume(System.Convert.ToInt32(DataManager.Instance.VolumeMobile / 0.5f));
 		
-		SetQuality(System.Convert.ToInt32(DataManager.Instance.Quality / 2));
+		SetQuality(DataManager.Instance.Quality / 2);
 	}
 	
 	/// <summary>

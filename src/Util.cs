@@ -6,13 +6,11 @@ public class Util
 	public static Resolution ConvertStringToResolution(string _resolution)
 	{
 		string[] formatResolution = _resolution.Split('x');
-		Resolution resoulution = new Resolution()
+		return new Resolution()
 		{
 			width = System.Convert.ToInt32(formatResolution[0]),
 			height = System.Convert.ToInt32(formatResolution[1])
 		};
-		
-		return resoulution;
 	}	
 	
 	public static string ConvertResolutionToString(Resolution _resolution)
