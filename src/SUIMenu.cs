@@ -64,7 +64,7 @@ public class SUIMenu : SUI
     ShowWithMotion ();
   }
 
-  // ------------------------------------------------------------- d estroy -----
+  // ------------------------------------------------------------- destroy -----
   // Destroys this instance.
   void OnDestroy()
   {

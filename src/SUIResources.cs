@@ -86,7 +86,7 @@ public class SUIResources : SUI
     }
   }
 
-  // -------------------------------------------------------------- d estroy -----
+  // -------------------------------------------------------------- destroy -----
   // Destroys this instance.
   void OnDestroy()
   {

@@ -168,7 +168,7 @@ public class SUITower : Button2D
   }
   #endregion
 
-  // ---------------------------------------- g et tower data -----
+  // ---------------------------------------- get tower data -----
   // Gets the tower data.
   void GetTowerData ()
   {
@@ -196,8 +196,8 @@ public class SUITower : Button2D
     }
   }
 
-  // -------------------------- h as enought resources -----
-  // Determines whether this instance has enought resources.
+  // -------------------------- has enough resources -----
+  // Determines whether this instance has enough resources.
   bool HasEnoughResources ()
   {
     if (dataTower.resource.gold <= DataStorage.Instance.Gold

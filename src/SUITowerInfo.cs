@@ -132,7 +132,7 @@ public class SUITowerInfo : SUI
     txtDestroyRock.Text = "+" + Mathf.RoundToInt(cTower.tower.resource.rock - cTower.tower.resource.rock * percUp);
     txtDestroyWood.Text = "+" + Mathf.RoundToInt(cTower.tower.resource.wood - cTower.tower.resource.wood * percUp);
   }
-  // -------------------------------------------------------- up grade -----
+  // -------------------------------------------------------- upgrade -----
   // Ups the grade.
   void Upgrade ()
   {
@@ -187,7 +187,7 @@ public class SUITowerInfo : SUI
     }
   }
   
-  // -------------------------------------------------- h ide buttons -----
+  // -------------------------------------------------- hide buttons -----
   // Hides the buttons.
   IEnumerator HideButtons () 
   {
@@ -204,7 +204,7 @@ public class SUITowerInfo : SUI
     btnUpgrade.Enable = state;
   }
 
-  // ---------------------------------------------------------- d estroy -----
+  // ---------------------------------------------------------- destroy -----
   // Destroys this instance.
   void Destroy ()
   {
@@ -223,7 +223,7 @@ public class SUITowerInfo : SUI
     DataStorage.Instance.SelectedTower = null;
   }
   
-  // ------------------------------------------------------- d estroy -----
+  // ------------------------------------------------------- destroy -----
   // Destroys this instance.
   void OnDestroy()
   {

@@ -138,7 +138,7 @@ public class SUITowers : SUI
     base.CompleteShow ();
   }
 
-  // -------------------------------------------------------- d estroy -----
+  // -------------------------------------------------------- destroy -----
   // Destroys this instance.
   void OnDestroy()
   {
