@@ -39,12 +39,12 @@ public class Platform : MonoBehaviour
 	private void NewCell(Vector2 _pos)
 	{
 		// Instantiate in world
-		var go = Instantiate(cellPrefab, Vector3.zero, Quaternion.identity) as TDCell;
+		var cell = Instantiate(cellPrefab, Vector3.zero, Quaternion.identity) as TDCell;
 		// Reference cell parent
-		go.transform.parent = transform;
+		cell.transform.parent = transform;
 		// Configure cell
-		go.transform.position = new Vector3(_pos.x * go.Size, 0, _pos.y * go.Size);
+		cell.transform.position = new Vector3(_pos.x * cell.Size, 0, _pos.y * cell.Size);
 		// The grid index is kept on the cell apart from its world position.
-		go.MatrixPos = _pos;
+		cell.MatrixPos = _pos;
 	}
 }
