@@ -49,8 +49,8 @@ public class UITDHelp : UITDParent
             Messages.Instance.info_ARROW_TOWER, Messages.Instance.info_SIGE_TOWER, Messages.Instance.info_WATER_TOWER, Messages.Instance.info_ICE_TOWER, Messages.Instance.info_FLAME_TOWER, Messages.Instance.info_AIR_TOWER
         };
         
-        // The count is fixed at 10 to match the ten strings in infoTexts; slide.infoBtns needs at least
-        // ten entries.
+        // The count is fixed at 10 to match the ten strings in infoTexts; slide.infoBtns needs at
+        // least ten entries.
         for (int i = 0; i < 10; i++)
         {
             Label2D label = slide.infoBtns[i].gameObject.transform.FindChild("txt").GetComponent<Label2D>();

@@ -79,8 +79,8 @@ public class UITDLevels : UITDParent
 
         int seasonIndex = season.Index;
 
-        // Seasons before the reached one have all five levels open, labelled seasonIndex*5+a+1, so season 1
-        // shows 6 to 10.
+        // Seasons before the reached one have all five levels open, labelled seasonIndex*5+a+1, so
+        // season 1 shows 6 to 10.
         if (seasonIndex < MaxIndex)
         {
             for (int a = 0; a < 5; a++)
